@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BuyCoinsBtnValue4 : MonoBehaviour 
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    void OnClick()
+    {
+    }
+}

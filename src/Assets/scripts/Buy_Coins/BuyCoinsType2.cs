@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Purchase50000Coins : InAppPurchaseButton
+{
+    protected override void SetPurchaseID()
+    {
+        purchaseID = StoreInterface.fiftyThousandCoinsID;
+    }
+    
+    void OnClick()
+    {
+        GameObject storeObj = GameObject.FindGameObjectWithTag("StoreInterface");
+        StoreInterface store = storeObj.GetComponent<StoreInterface>();
+        
+        if (!store.IsReady())
+        {
+            return;
+        }
+        
+        transform.parent.GetComponent<BuyCoins>().isPurchasing = true;
+        transform.parent.BroadcastMessage("TurnOffCollision");
+        Purchase();
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class Countdown : MonoBehaviour
+{
+    public GameObject SceneManager;
+    private int count;
+    private float time;
+    public GameObject label;
+    public GameObject Go;
+    private UILabel labelComponent;
+    private UILabel goComponent;
+    
+    private void Start()
+    {
+        count = 3;
+        time = Time.realtimeSinceStartup;
+        labelComponent = label.GetComponent<UILabel>();
+        goComponent = Go.GetComponent<UILabel>();
+        Go.active = false;
+        Time.timeScale = 0;
+    }
+    
+    private void Update()
+    {
+        int identify = count - (int)(Time.realtimeSinceStartup - time);
+        
+        if (identify < 0)
+        {
+            labelComponent.text = string.Empty;
+            SceneManager manager = this.SceneManager.GetComponent<SceneManager>();
+            Time.timeScale = manager.storedTimeScale;
+            manager.CountDownDone();
+            Destroy(gameObject);
+        }
+        else if (identify == 0)
+        {
+            Go.active = true;
+            labelComponent.gameObject.active = false;
+        }
+        else
+        {
+            labelComponent.text = identify.ToString();
+        }
+    }
+}

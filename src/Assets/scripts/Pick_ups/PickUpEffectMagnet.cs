@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class PickUpEffectMagnet : Pickup {
+	protected Transform targetTransform;
+	protected Transform myTransform;
+	
+	protected override void ChildStart()
+	{
+		// Precalculate the transforms
+		targetTransform = Camera.main.transform;
+		myTransform = transform;
+		DataCollector.MagnetsSpawned++;
+	}
+	
+	protected override void ChildUpdate()
+	{
+		myTransform.LookAt(targetTransform);
+	}
+	
+	protected override void PickedUp()
+	{
+		if(interactingPlayer != null) 
+		{
+			DataCollector.MagnetsCollected++;	
+			Player plyr=interactingPlayer.GetComponent<Player>();
+			plyr.BoostsInRowReset();
+			plyr.ComboBoostsInRowReset();
+			plyr.HugeCoinsInRowReset();
+			plyr.InvinciblesInRowReset();
+			plyr.MagnetsInRowIncrement();
+			plyr.PuzzlePiecesInRowReset();
+			plyr.SlowTimesInRowReset();
+			plyr.hasUsedPowerUp=true;
+			plyr.powerUpsCollected++;
+			interactingPlayer.AddComponent("PowerupMagnet");
+			if(effectPrefab != null)
+				Instantiate(effectPrefab, transform.position, transform.rotation);
+		}
+		CleanUp();
+	}
+	
+	protected override void CleanUp()
+	{
+		ObjectPoolManager.ObjectDestroyed(gameObject);
+	}
+	public override int GetLevel() {
+		return PlayerInfo.Instance.MagnetLevel;
+	}
+}

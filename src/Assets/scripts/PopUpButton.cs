@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PopUpButton : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+	
+	private void OnClick()
+	{
+		// Have popup take appropriate action
+		this.transform.parent.parent.GetComponent<PopUp>().OK();
+	}
+}

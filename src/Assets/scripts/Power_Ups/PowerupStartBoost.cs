@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class PowerupStartBoost: PowerupBoost
+{
+	public PowerupStartBoost(): base()
+	{
+	}
+
+	protected override void ChildStart()
+	{
+		maxScale = 2.0f;
+		currentScale = maxScale;
+		Time.timeScale = currentScale;
+		
+		duration = 20.0f * currentScale;
+		coolDownTime = 2.0f;
+		currentCoolDownTime = coolDownTime;
+		
+		gameObject.GetComponent<Player>().Character.GetComponent<RunnerCharacterController>().aiInput.enabled = true;
+		gameObject.GetComponent<Player>().Character.GetComponent<RunnerCharacterController>().StartTrail();
+				
+		cam = GameObject.FindGameObjectWithTag("MainCamera");
+		
+		blurEffect = cam.GetComponent(typeof(MotionBlur)) as MotionBlur;
+		blurEffect.enabled = true;
+		blurEffect.blurAmount = 0.7f;
+	}
+	
+	void OnDestroy()
+	{
+		if (null != pupSpawnMgr)
+		{
+			pupSpawnMgr.PowerupDeActivated();
+		}
+	}
+}

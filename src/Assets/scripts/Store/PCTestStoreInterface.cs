@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PCTestStoreInterface : MonoBehaviour
+{
+    void Start ()
+    {
+    }
+    
+    void Update ()
+    {	
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class TwitterAuthorizeBtnBack : MonoBehaviour
+{
+
+
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+	}
+
+	void OnClick ()
+	{
+		transform.parent.parent.BroadcastMessage ( "GoBack" );
+	}
+}

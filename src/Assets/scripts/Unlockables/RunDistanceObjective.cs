@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class RunDistanceObjective : PlayerBasedObjective {
+	public float distance;
+	
+	public override void Test() 
+	{
+		if(lockType != LockType.LT_LOCKED)
+			return;
+		
+		if(!RetrievePlayer())
+			return;
+		
+		if(player.Distance >= distance)
+			lockType = LockType.LT_JUST_UNLOCKED;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ReleaseVersion
+{
+    public static int number = 1;
+}

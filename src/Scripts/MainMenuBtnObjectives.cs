@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class MainMenuBtnObjectives : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	private void OnClick()
+	{
+        this.transform.parent.parent.parent.BroadcastMessage("Objectives");
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MainMenuBtnPlay : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    private void OnClick()
+    {
+        transform.parent.parent.GetComponent<MainMenu>().Play();
+    }
+}
