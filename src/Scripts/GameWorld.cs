@@ -247,7 +247,7 @@ public class GameWorld : MonoBehaviour
 			}
 
 			//We found the block, now lets see it't a start block or next block has the no hazard recovery property.
-			while(backTracker.Previous != null && backTracker.Previous.Value != null && backTracker.Previous.Value.GetComponent<WorldBlock>().hazardRecovery == WorldBlock.HazardRecoveryDistance.Normal) {
+			while(backTracker.Previous != null && backTracker.Previous.Value != null && backTracker.Previous.Value.GetComponent<WorldBlock>().hazardRecovery == HazardRecoverType.HRT_NONE) {
 				//Keep going on.
 				backTracker = backTracker.Previous;
 			}

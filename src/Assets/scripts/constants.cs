@@ -5,7 +5,7 @@ public struct AnimColorParam
 	public Color newColor;
 	public float time;
 }
-public enum CharacterEnum { CHAR_PANDA = -1, CHAR_NINJA = 0, CHAR_TURTLE, CHAR_RAIDEN, CHAR_REDNECK,
+public enum CharacterEnum { CHAR_NONE = -2, CHAR_PANDA = -1, CHAR_NINJA = 0, CHAR_TURTLE, CHAR_RAIDEN, CHAR_REDNECK,
 	NUM_CHARS
 };
 public enum ComboType

@@ -39,7 +39,7 @@ public class Pickup : MonoBehaviour
 		
 		lastPosition = transform.position;
 		
-		layerMask = LayerMask.NameToLayer ("PickUpCollision");
+		layerMask = 1 << LayerMask.NameToLayer ("PickUpCollision");
 		
 		ChildStart();
 	}

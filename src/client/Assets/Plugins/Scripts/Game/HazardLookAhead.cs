@@ -63,7 +63,7 @@ public class HazardLookAhead : MonoBehaviour {
 		while(node != null) {
 			block = node.Value.GetComponent<WorldBlock>();
 			//discard hazard if the block doesn't include a recovery zone
-			if(block.hazardRecovery == WorldBlock.HazardRecovery.NONE) {
+			if(block.hazardRecovery == HazardRecoverType.HRT_NONE) {
 				node = node.Next;
 				continue;
 			}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static partial class Scene
+{
+    static void Store(SceneManager manager) { }
+}
