@@ -1,0 +1,23 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game as a player starts it: the example's scene, run to the main menu, and taps through its shell.
+static class Game
+{
+    // A new start: a fresh world and no progress, the scene loaded and run until the main menu.
+    public static void Start()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        Scene.Load();
+        new Shell(TextWriter.Null).Boot();
+    }
+
+    // A tap on a button that takes one now, then a moment for the game to answer.
+    public static void Click(string name)
+    {
+        Assert.True(Shell.Click(name), "no button " + name + " takes a tap");
+        EngineHost.Run(0.1f);
+    }
+}
