@@ -2,7 +2,8 @@
 // their transforms; Raycast and SphereCast test those bounds by layer mask; rigidbodies move by their
 // velocity, gravity and MovePosition, and a falling body stops on top of a solid collider; triggers
 // send OnTriggerEnter / OnTriggerExit when their bounds start or stop overlapping a collider of a
-// rigidbody. Written for this project from the game's calls; not Unity's code.
+// rigidbody; layers that the collision matrix (IgnoreLayerCollision) keeps apart do neither. Written
+// for this project from the game's calls; not Unity's code.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -80,7 +81,8 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            Bounds? before = SolidBounds();
+            List<Collider> own = gameObject.GetComponentsInChildren<Collider>().Where(c => !c.isTrigger && c.enabled && c.attachedRigidbody == this).ToList();
+            List<Bounds> before = own.Select(c => c.bounds).ToList();
             if (movePosition.HasValue) transform.position = movePosition.Value;
             if (moveRotation.HasValue) transform.rotation = moveRotation.Value;
             movePosition = null;
@@ -88,34 +90,26 @@ namespace UnityEngine
             if (isKinematic) return;
             if (useGravity) velocity += Physics.gravity * dt;
             transform.position += velocity * dt;
-            Bounds? after = SolidBounds();
-            if (!before.HasValue || !after.HasValue || velocity.y > 0) return;
+            if (velocity.y > 0) return;
             float lift = 0;
             foreach (Collider c in EngineHost.colliders)
             {
                 if (c.isTrigger || !c.Usable || c.attachedRigidbody == this) continue;
-                Bounds b = c.bounds, a = after.Value;
-                bool overXZ = a.min.x < b.max.x && a.max.x > b.min.x && a.min.z < b.max.z && a.max.z > b.min.z;
-                if (overXZ && before.Value.min.y >= b.max.y - 0.05f && a.min.y < b.max.y)
-                    lift = Mathf.Max(lift, b.max.y - a.min.y);
+                Bounds b = c.bounds;
+                for (int i = 0; i < own.Count; i++)
+                {
+                    if (Physics.GetIgnoreLayerCollision(own[i].gameObject.layer, c.gameObject.layer)) continue;
+                    Bounds a = own[i].bounds;
+                    bool overXZ = a.min.x < b.max.x && a.max.x > b.min.x && a.min.z < b.max.z && a.max.z > b.min.z;
+                    if (overXZ && before[i].min.y >= b.max.y - 0.05f && a.min.y < b.max.y)
+                        lift = Mathf.Max(lift, b.max.y - a.min.y);
+                }
             }
             if (lift > 0)
             {
                 transform.position += new Vector3(0, lift, 0);
                 velocity.y = 0;
             }
-        }
-
-        Bounds? SolidBounds()
-        {
-            Bounds? all = null;
-            foreach (Collider c in gameObject.GetComponentsInChildren<Collider>())
-            {
-                if (c.isTrigger || !c.enabled || c.attachedRigidbody != this) continue;
-                if (all.HasValue) { Bounds b = all.Value; b.Encapsulate(c.bounds); all = b; }
-                else all = c.bounds;
-            }
-            return all;
         }
     }
 
@@ -141,6 +135,18 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly HashSet<int> ignoredLayers = new HashSet<int>();
+
+        // The layer collision matrix (the project's settings): layers that neither collide nor trigger.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+            if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        {
+            return ignoredLayers.Contains(System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2));
+        }
         internal static readonly HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -192,6 +198,7 @@ namespace UnityEngine
                 {
                     if (body[j] == body[i] || (body[j] != null && j < i)) continue;
                     if (!usable[i].isTrigger && !usable[j].isTrigger) continue;
+                    if (GetIgnoreLayerCollision(usable[i].gameObject.layer, usable[j].gameObject.layer)) continue;
                     if (bounds[i].Intersects(bounds[j]))
                         now.Add(new KeyValuePair<Collider, Collider>(usable[System.Math.Min(i, j)], usable[System.Math.Max(i, j)]));
                 }
