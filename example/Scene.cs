@@ -83,6 +83,12 @@ public static partial class Scene
         return go;
     }
 
+    // Sets a public field by name, where two scripts have fields of the same name and no common type.
+    internal static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field).SetValue(target, value);
+    }
+
     // A clip with its events, given as time and function name pairs.
     internal static AnimationClip Clip(string name, float length, bool loop, params object[] events)
     {

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // Does Unity's part for the player: the frame loop and the input, from typed commands, one a line:
-// click NAME, swipe up|down|left|right, tilt X, key NAME, wait SECONDS, quit. After each it prints
+// click NAME (click NAME AT for a slider), swipe up|down|left|right, tilt X, key NAME, wait SECONDS, quit. After each it prints
 // the labels on screen, the buttons that take a tap, and the log lines since the last command.
 public class Shell
 {
@@ -15,17 +16,18 @@ public class Shell
 
     public Shell(TextWriter output) { this.output = output; }
 
-    // The start: runs until the screen stays the same for two seconds (the splashes lead to the menu).
+    // The start: runs until the game waits for the player (buttons take a tap and the screen has
+    // stayed the same for a second), printing each screen.
     public void Boot()
     {
         string last = null;
         float still = 0;
-        for (float t = 0; t < 30 && still < 2; t += EngineHost.FrameTime)
+        for (float t = 0; t < 30 && (still < 1 || !Buttons().Any()); t += EngineHost.FrameTime)
         {
             EngineHost.Frame();
             string now = Screen();
-            if (now != last) { output.WriteLine(now); last = now; still = 0; }
-            else still += EngineHost.FrameTime;
+            still = now == last ? still + EngineHost.FrameTime : 0;
+            if (now != last) output.WriteLine(last = now);
         }
         PrintLog();
     }
@@ -75,10 +77,15 @@ public class Shell
     }
 
     // A tap: OnClick to the named object, only through its enabled BoxCollider, as NGUI's camera sends it.
+    // A tap on a slider at a point along it (0 to 1) moves the slider there.
     public static bool Click(string name)
     {
-        GameObject target = Buttons().FirstOrDefault(b => b.name == name);
+        string[] words = name.Split(' ');
+        GameObject target = Buttons().FirstOrDefault(b => b.name == words[0]);
         if (target == null) return false;
+        float at;
+        if (words.Length > 1 && target.GetComponent<UISlider>() != null && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out at))
+            target.GetComponent<UISlider>().sliderValue = at;
         target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         return true;
     }
@@ -110,22 +117,26 @@ public class Shell
     public static IEnumerable<GameObject> Buttons()
     {
         return EngineHost.SceneObjects().Where(g => g.active && g.GetComponent<BoxCollider>() != null
-            && g.GetComponent<BoxCollider>().enabled && g.GetComponent<MonoBehaviour>() != null
-            && g.transform.root.gameObject.tag == "UICameraAnchor");
+            && g.GetComponent<BoxCollider>().enabled && g.transform.root.gameObject.tag == "UICameraAnchor"
+            && g.GetComponents<MonoBehaviour>().Any(m => m is UISlider || m.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null));
     }
 
-    // The text of the labels on screen, and the buttons that take a tap.
+    // The screens up, the text of the labels on screen, and the buttons that take a tap.
     public static string Screen()
     {
+        GameObject anchor = GameObject.FindWithTag("UICameraAnchor");
+        IEnumerable<string> screens = anchor == null ? new string[0]
+            : anchor.GetComponentsInChildren<Transform>().Where(t => t.parent == anchor.transform).Select(t => t.name.Replace("(Clone)", ""));
         IEnumerable<string> labels = EngineHost.SceneObjects()
             .Select(g => g.GetComponent<UILabel>())
             .Where(l => l != null && l.enabled && l.gameObject.active && !string.IsNullOrEmpty(l.text) && l.color.a > 0)
-            .Select(l => l.name + ": " + l.text.Replace("\n", " "));
-        return "[" + string.Join(" | ", labels) + "]\n  buttons: " + string.Join(", ", Buttons().Select(b => b.name).Distinct());
+            .Select(l => (l.name == "Label" ? "" : l.name + ": ") + l.text.Replace("\n", " "));
+        return string.Join(", ", screens) + ": [" + string.Join(" | ", labels) + "]\n  buttons: " + string.Join(", ", Buttons().Select(b => b.name).Distinct());
     }
 
     void PrintLog()
     {
-        for (; logShown < EngineHost.Log.Count; logShown++) output.WriteLine("  " + EngineHost.Log[logShown]);
+        for (; logShown < EngineHost.Log.Count; logShown++)
+            output.WriteLine("  " + string.Join("\n  ", EngineHost.Log[logShown].Split('\n').Take(2)));
     }
 }

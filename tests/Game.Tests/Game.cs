@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,12 @@ static class Game
         PlayerPrefs.DeleteAll();
         Scene.Load();
         new Shell(TextWriter.Null).Boot();
+    }
+
+    // The first object of the scene with that name.
+    public static GameObject Find(string name)
+    {
+        return EngineHost.SceneObjects().First(g => g.name == name);
     }
 
     // A tap on a button that takes one now, then a moment for the game to answer.
