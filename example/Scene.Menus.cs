@@ -55,12 +55,18 @@ public static partial class Scene
         menu.ResolutionLabel = Label(root, "ResolutionLabel", "").gameObject;
         menu.CollisionItems = new[] { menu.PlayButton, menu.StoreButton, menu.OptionsButton, menu.ObjectiveButton, menu.StatsButton, menu.ResetButton };
         GuiButton<MainMenuBtnErrands>(root, "MainMenuBtnErrands", "Errands", 20);
-        GuiButton<MainMenuBtnNews>(root, "MainMenuBtnNews", "News", 120);
+        GuiButton<MainMenuBtnNews>(root, "MainMenuBtnNews", "News", 120).AddComponent<DeviceSpecific>();
+        LocalizeAtlasNFont title = Label(root, "Title", "Ninja Run").gameObject.AddComponent<LocalizeAtlasNFont>();
+        title.hasFont = true;
+        title.FontTag = "FontMain";
+        LocalizeAtlasNFont logo = Sprite(root, "Logo", "logo_game").gameObject.AddComponent<LocalizeAtlasNFont>();
+        logo.hasAtlas = true;
+        logo.AtlasTag = "AtlasMain";
         return root;
     }
 
     // An immediate-mode button with its icon and the circle that turns around it.
-    static void GuiButton<T>(GameObject parent, string name, string text, float y) where T : guiWidget
+    static GameObject GuiButton<T>(GameObject parent, string name, string text, float y) where T : guiWidget
     {
         T button = Child(parent, name).AddComponent<T>();
         button.Text = text;
@@ -72,6 +78,7 @@ public static partial class Scene
         circle.AddComponent<guiSprite>().Visible = true;
         Set(button, "icon", icon);
         Set(button, "circle", circle);
+        return button.gameObject;
     }
 
     static GameObject Options()
@@ -134,6 +141,8 @@ public static partial class Scene
         global::Stats stats;
         GameObject root = ScreenRoot("Stats", out stats);
         Button<StatsBtnBack>(Panel(root), "StatsBtnBack", "Back");
+        root.AddComponent<UIScaling>();
+        root.AddComponent<FPS>().TextObject = Label(root, "FPS", "").gameObject;
         foreach (System.Reflection.FieldInfo field in typeof(global::Stats).GetFields())
             if (field.Name.EndsWith("Label")) field.SetValue(stats, Label(root, field.Name.Replace("Label", ""), "").gameObject);
         return root;

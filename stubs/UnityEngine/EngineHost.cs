@@ -101,6 +101,8 @@ namespace UnityEngine
             Physics.contacts.Clear();
             Time.Reset();
             Input.Reset();
+            Application.quitRequested = false;
+            Application.openedURLs.Clear();
             fixedAccumulator = 0;
             Log.Clear();
         }

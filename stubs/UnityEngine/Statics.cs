@@ -7,7 +7,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -57,7 +56,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; }
         // host: what the game asked of the system, recorded instead of done.
         public static readonly List<string> openedURLs = new List<string>();
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
         // As Unity does on quitting, the preferences are written.
@@ -152,46 +151,31 @@ namespace UnityEngine
 
     // No request leaves this machine: the environment variable GAME_WWW_ADDRESS names a local HTTP
     // address (e.g. http://127.0.0.1:8080) to which each request is sent, for real, with the path of the
-    // address asked for. Without the setting the request fails at once, as with no network.
+    // address asked for. Without the setting the request fails at once, as with no network. The request
+    // is made when the object is made, so that runs repeat whatever the machine's speed.
     public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        readonly Task<string> request;
-        string failure;
+        readonly string failure;
 
         public WWW(string url)
         {
+            Uri asked = new Uri(url), target;
             string local = Environment.GetEnvironmentVariable("GAME_WWW_ADDRESS");
-            Uri target;
             if (string.IsNullOrEmpty(local) || !Uri.TryCreate(local, UriKind.Absolute, out target) || !target.IsLoopback)
             {
-                failure = "Could not resolve host: " + new Uri(url).Host;
+                failure = "Could not resolve host: " + asked.Host;
                 return;
             }
-            Uri asked = new Uri(url);
-            request = Send(new Uri(target, asked.PathAndQuery));
+            try
+            {
+                using (HttpResponseMessage response = client.GetAsync(new Uri(target, asked.PathAndQuery)).GetAwaiter().GetResult())
+                    if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+            }
+            catch (Exception e) { failure = e.GetBaseException().Message; }
         }
 
-        static async Task<string> Send(Uri uri)
-        {
-            using (HttpResponseMessage response = await client.GetAsync(uri))
-            {
-                string text = await response.Content.ReadAsStringAsync();
-                if (!response.IsSuccessStatusCode) throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);
-                return text;
-            }
-        }
-
-        public bool isDone { get { return request == null || request.IsCompleted; } }
-        public string error
-        {
-            get
-            {
-                if (failure != null) return failure;
-                if (request == null || !request.IsCompleted) return null;
-                if (request.IsFaulted) return request.Exception.GetBaseException().Message;
-                return request.IsCanceled ? "The request timed out" : null;
-            }
-        }
+        public bool isDone { get { return true; } }
+        public string error { get { return failure; } }
     }
 }
