@@ -151,7 +151,7 @@ public static partial class Scene
         {
             Ground(go, 0, gapFrom);
             Ground(go, gapTo, length);
-            Death(go, new Vector3(gapFrom, -6, -Half), new Vector3(gapTo, -4, Half), DeathTrigger.DeathType.DT_PIT).absoluteDeath = true;
+            Death(go, new Vector3(gapFrom, -8, -Half), new Vector3(length + 10, -2, Half), DeathTrigger.DeathType.DT_PIT).absoluteDeath = true;   // under the pit and the ground after it
         }
         if (typeof(T) == typeof(WorldBlock)) Child(go, "mh_node", new Vector3(length, 0, 0));
         return block;

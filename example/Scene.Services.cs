@@ -22,7 +22,7 @@ public static partial class Scene
         init.androidIDChina = "FLURRY_ANDROID_CHINA";
         init.sceneManager = GameObject.FindWithTag("SceneManager");
         FlurryStartAdLoad ads = flurry.AddComponent<FlurryStartAdLoad>();
-        ads.fullScreenAdSpaces = new[] { "EndScreenFullScreen" };
+        ads.fullScreenAdSpaces = new[] { "StartFullScreen", "EndScreenFullScreen" };   // GameWorld and EndScreen use the second
         ads.topBannerAdSpaces = new string[0];
         ads.bottomBannerAdSpaces = new[] { "MenuBanner" };
 
