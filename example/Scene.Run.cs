@@ -256,7 +256,7 @@ public static partial class Scene
     static GameObject GrappleBlock()
     {
         WorldBlock block = Block<WorldBlock>("Grapple", 30, HazardRecoverType.HRT_CLICK, 6, 19);
-        ClickHazard second = Grapple(block.gameObject, "GrappleHook2", 15, null);
+        ClickHazard second = Grapple(block.gameObject, "GrappleHook2", 18, null);
         ClickHazard first = Grapple(block.gameObject, "GrappleHook", 10, second.gameObject);
         first.ignoreGravity = true;
         Hazard hazard = first.gameObject.AddComponent<Hazard>();
