@@ -309,7 +309,7 @@ public static partial class Scene
     {
         GameObject go = Block<WorldBlock>(name, 10, 0).gameObject;
         GameObject hint = Prefab(key);
-        Localized(hint, key, key);
+        Caption(hint, key, key);
         HUDBtnStartOnly shown = hint.AddComponent<HUDBtnStartOnly>();
         shown.lifeTime = 3;
         shown.fadeTime = 0.5f;
@@ -412,17 +412,17 @@ public static partial class Scene
     }
 
     // A label whose text is the language's text for the key.
-    static UILabel Localized(GameObject parent, string name, string key)
+    static UILabel Caption(GameObject parent, string name, string key)
     {
-        UILabel label = Label(parent, name, key);
-        label.gameObject.AddComponent<UILocalize>().key = key;
-        return label;
+        GameObject go = Localized(parent, name);
+        go.GetComponent<UILocalize>().key = key;
+        return go.GetComponent<UILabel>();
     }
 
     static GameObject Btn<T>(GameObject parent, string name, string key) where T : Component
     {
         GameObject go = Button<T>(parent, name, null);
-        Localized(go, key, key);
+        Caption(go, key, key);
         return go;
     }
 
@@ -435,7 +435,7 @@ public static partial class Scene
         hud.PauseButton = Button<HUDBtnPause>(buttons, "HUDBtnPause", null);
         hud.PauseButtonBack = Child(hud.PauseButton, "Back");
         hud.PauseButtonBack.AddComponent<UISlicedSprite>();
-        hud.PauseButtonText = Localized(hud.PauseButton, "HUDPause", "HUDPause").gameObject;
+        hud.PauseButtonText = Caption(hud.PauseButton, "HUDPause", "HUDPause").gameObject;
         hud.BoostButton = StartOnly<HUDBtnBoost>(buttons, "HUDBtnBoost", "HUDBoost");
         hud.SuperBoostButton = StartOnly<HUDBtnSuperBoost>(buttons, "HUDBtnSuperBoost", "HUDSuperBoost");
         hud.HardModeButton = StartOnly<HUDBtnHardMode>(buttons, "HUDBtnHardMode", "HUDHardMode");
@@ -490,7 +490,7 @@ public static partial class Scene
         GameObject go = Prefab("Countdown");
         Countdown countdown = go.AddComponent<Countdown>();
         countdown.label = Label(go, "Count", "").gameObject;
-        countdown.Go = Localized(go, "Go", "CountdownGo").gameObject;
+        countdown.Go = Caption(go, "Go", "CountdownGo").gameObject;
         return go;
     }
 
@@ -545,8 +545,8 @@ public static partial class Scene
         unlock.ScrollGrid.AddComponent<UIGrid>();
         GameObject item = unlock.ListObjectivePrefab = Prefab("ObjectiveItem");
         ObjectiveListItem listItem = item.AddComponent<ObjectiveListItem>();
-        listItem.Title = Localized(item, "Title", "").gameObject;
-        listItem.Description = Localized(item, "Description", "").gameObject;
+        listItem.Title = Localized(item, "Title");
+        listItem.Description = Localized(item, "Description");
         listItem.Image = Sprite(item, "Image", "gui_objective").gameObject;
         Btn<ObjectiveUnlockBtnOK>(Child(go, "Buttons"), "ObjectiveUnlockBtnOK", "UnlockContinue");
         return go;
