@@ -145,6 +145,7 @@ public class RunTests
         Assert.Equal(Run.Player.Coins.ToString(), Run.Label("Coins"));
         Assert.True(Run.Player.greatCount >= 5 && Run.Runner.combo >= 5);
         Assert.Contains(Run.Label("ComboText"), new[] { "太棒了", "不错" });
+        EngineHost.Frame();
         Assert.Equal(Run.Runner.GetComboRatio(), Game.Find("ComboBarFill").GetComponent<UIFilledSprite>().fillAmount);
         Assert.All(GameObject.FindGameObjectsWithTag("Coin").Where(c => !c.GetComponent<PickUpEffectCoin>().Busy()),
             c => Assert.Equal(2, c.GetComponent<PickUpEffectCoin>().score));   // silver now
