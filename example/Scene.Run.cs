@@ -209,7 +209,7 @@ public static partial class Scene
                 for (int i = 0; i < spawner.numCoins; i++)
                     path.hermiteNodes.Add(new CubicHermiteNode { localPosition = new Vector3(length * (i + 0.5f) / spawner.numCoins, 0,
                         Mathf.Lerp(2 - 2 * s, 2 - 2 * e, (float)i / (spawner.numCoins - 1))) });
-                typeof(CoinSpawner).GetField("path" + s + e).SetValue(spawner, path.gameObject);
+                Set(spawner, "path" + s + e, path.gameObject);
             }
         return go;
     }
