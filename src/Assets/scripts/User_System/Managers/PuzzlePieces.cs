@@ -124,7 +124,7 @@ public class PuzzlePieces : MonoBehaviour
 	public void UnlockCharacter(CharacterEnum chr)
 	{
 		// return for the enum's default value
-		if (chr == default(CharacterEnum)) return;
+		if (chr == CharacterEnum.CHAR_NONE) return;
 		
 		for (int i = 1; i <= PlayerInfo.Instance.PuzzlePiecesPerCharacter; i++)
 		{
