@@ -107,6 +107,20 @@ public class NewMysteryUnlock : MonoBehaviour
 			this.PuzzleImages[8].GetComponent<UISprite>().spriteName = "gui_pzzl_trt_09";
 			break;
 			
+		case "NinjaPuzzle":
+			this.CharacterName.GetComponent<UILabel>().text = "Tsuyoshi";
+			this.characterPuzzleName = PlayerInfo.Instance.NinjaPuzzle;
+			this.PuzzleImages[0].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_01";
+			this.PuzzleImages[1].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_02";
+			this.PuzzleImages[2].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_03";
+			this.PuzzleImages[3].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_04";
+			this.PuzzleImages[4].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_05";
+			this.PuzzleImages[5].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_06";
+			this.PuzzleImages[6].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_07";
+			this.PuzzleImages[7].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_08";
+			this.PuzzleImages[8].GetComponent<UISprite>().spriteName = "gui_pzzl_nin_09";
+			break;
+			
 		default:
 			this.CharacterName.GetComponent<UILabel>().text = info.character;
 			this.characterPuzzleName = PlayerInfo.Instance.PandaPuzzle;
