@@ -58,7 +58,7 @@ public class GoogleStoreInterface : StoreInterface
 
     public override void StoreStartInitialization()
     {
-        Debug.LogError("start store initialization");
+        Debug.Log("start store initialization");
         IABAndroid.init(PUBLIC_KEY); //passes the app's public key down to the native plugin
     }
 
