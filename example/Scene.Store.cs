@@ -53,13 +53,13 @@ public static partial class Scene
 
         GameObject divider = Prefab("StoreDivider");
         divider.AddComponent<BoxCollider>();
-        divider.AddComponent<StoreDivider>().label = Localized(divider, "Label", null);
+        divider.AddComponent<StoreDivider>().label = Localized(divider, "Label");
         store.DividerPrefab = divider;
 
         GameObject powerUp = Row<StorePowerUpItem>("StorePowerUpItem");
         StorePowerUpItem powerUpItem = powerUp.GetComponent<StorePowerUpItem>();
-        powerUpItem.Name = Localized(powerUp, "Name", null);
-        powerUpItem.Description = Localized(powerUp, "Description", null);
+        powerUpItem.Name = Localized(powerUp, "Name");
+        powerUpItem.Description = Localized(powerUp, "Description");
         powerUpItem.Icon = Sprite(powerUp, "Icon", "").gameObject;
         powerUpItem.Level = Sprite(powerUp, "Level", "").gameObject;
         powerUpItem.Cost = Label(powerUp, "Cost", "").gameObject;
@@ -68,8 +68,8 @@ public static partial class Scene
 
         GameObject singleUse = Row<StoreSingleUseItem>("StoreSingleUseItem");
         StoreSingleUseItem singleUseItem = singleUse.GetComponent<StoreSingleUseItem>();
-        singleUseItem.Name = Localized(singleUse, "Name", null);
-        singleUseItem.Description = Localized(singleUse, "Description", null);
+        singleUseItem.Name = Localized(singleUse, "Name");
+        singleUseItem.Description = Localized(singleUse, "Description");
         singleUseItem.Icon = Sprite(singleUse, "Icon", "").gameObject;
         singleUseItem.Amount = Label(singleUse, "Amount", "").gameObject;
         singleUseItem.Cost = Label(singleUse, "Cost", "").gameObject;
@@ -80,7 +80,7 @@ public static partial class Scene
         StoreCharacterItem characterItem = character.GetComponent<StoreCharacterItem>();
         characterItem.Name = Label(character, "Name", "").gameObject;
         characterItem.Icon = Sprite(character, "Icon", "").gameObject;
-        characterItem.Selected = Localized(character, "Selected", "Selected");
+        characterItem.Selected = Label(character, "Selected", "Selected").gameObject;
         characterItem.PuzzlePieces = Label(character, "PuzzlePieces", "").gameObject;
         characterItem.Cost = Label(character, "Cost", "").gameObject;
         characterItem.Arrow = Sprite(character, "Arrow", "").gameObject;
@@ -97,18 +97,18 @@ public static partial class Scene
         return row;
     }
 
-    // A label whose text is the language file's value for its key (a key the code may set later).
+    // A localized label that starts with a key of its own.
     static GameObject Localized(GameObject parent, string name, string key)
     {
-        GameObject label = Label(parent, name, "").gameObject;
-        label.AddComponent<UILocalize>().key = key;
+        GameObject label = Localized(parent, name);
+        label.GetComponent<UILocalize>().key = key;
         return label;
     }
 
     static GameObject ConfirmationPrefab()
     {
         GameObject root = Prefab("Confirmation");
-        root.AddComponent<Confirmation>().Message = Localized(root, "Message", null);
+        root.AddComponent<Confirmation>().Message = Localized(root, "Message");
         GameObject panel = Child(root, "Panel");
         Button<ConfirmationBtnYes>(panel, "ConfirmationBtnYes", "Yes");
         Button<ConfirmationBtnNo>(panel, "ConfirmationBtnNo", "No");
@@ -134,12 +134,10 @@ public static partial class Scene
         view.PuzzleImages = Enumerable.Range(1, 9).Select(i => Sprite(root, "Piece" + i, "").gameObject).ToArray();
         GameObject panel = Child(root, "Panel");
         view.ConfirmButton = Button<PuzzleViewBtnConfirm>(panel, "PuzzleViewBtnConfirm", null);
-        view.ConfirmButton.GetComponent<PuzzleViewBtnConfirm>().ButtonLabel = Localized(view.ConfirmButton, "Label", null);
-        GameObject back = Button<PuzzleViewBtnBack>(panel, "PuzzleViewBtnBack", null);
-        Localized(back, "Label", "Back");
+        view.ConfirmButton.GetComponent<PuzzleViewBtnConfirm>().ButtonLabel = Localized(view.ConfirmButton, "Label");
+        GameObject back = Button<PuzzleViewBtnBack>(panel, "PuzzleViewBtnBack", "Back");
         // The store's own more-coins button is gone (Store.Start destroys it); here the player can get coins.
-        GameObject moreCoins = Button<StoreBtnMoreCoins>(panel, "PuzzleViewBtnMoreCoins", null);
-        Localized(moreCoins, "Label", "MoreCoins");
+        GameObject moreCoins = Button<StoreBtnMoreCoins>(panel, "PuzzleViewBtnMoreCoins", "More coins");
         view.CollisionItems = new[] { view.ConfirmButton, back, moreCoins };
         return root;
     }
@@ -154,13 +152,13 @@ public static partial class Scene
             Button<Purchase5000Coins>(root, "Purchase5000Coins", "70000"),
             Button<Purchase15000Coins>(root, "Purchase15000Coins", "200000"),
             Button<Purchase50000Coins>(root, "Purchase50000Coins", "600000"),
-            Button<PurchaseAdBlocker>(root, "PurchaseAdBlocker", "AdBlocker"),
+            Button<PurchaseAdBlocker>(root, "PurchaseAdBlocker", "Block ads"),
             Button<BuyCoinsBtnBack>(Child(root, "Panel"), "BuyCoinsBtnBack", null),
         };
         buyCoins.CollisionItems = buttons;
         buyCoins.BlockAdsButton = buttons[4];
         buyCoins.BlockAdsLabel = buttons[4].GetComponentInChildren<UILabel>();
-        buyCoins.BackLabelObject = Localized(buttons[5], "BackLabel", "Back");
+        buyCoins.BackLabelObject = Label(buttons[5], "BackLabel", "Back").gameObject;
         buyCoins.BackLabel = buyCoins.BackLabelObject.GetComponent<UILabel>();
         return root;
     }
