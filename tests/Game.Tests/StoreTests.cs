@@ -1,44 +1,215 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// J18-J21 through the example's scene: the main menu's Store button, the store's rows and the screens they open.
 public class StoreTests
 {
     [Fact]
     public void EveryCatalogueItemConfirmedThroughItsRowTakesItsCostAndStoresIt()
     {
-        EngineHost.Reset();
-        PlayerPrefs.DeleteAll();
-        GameObject store = OpenStore();
+        OpenStore(0);
 
-        StorePowerUpItem[] powerUps = store.GetComponentsInChildren<StorePowerUpItem>();
-        Assert.Equal(StoreInfo.Instance.PowerUps.Count, powerUps.Length);
-        foreach (StorePowerUpItem row in powerUps)
+        foreach (StorePowerUp item in StoreInfo.Instance.PowerUps)
         {
             // Coins for every level, then each upgrade in turn up to the max level
-            PlayerInfo.Instance.CurrentCoins = row.item.Cost.Sum();
-            for (int level = 1; level <= row.item.Cost.Length; level++)
+            PlayerInfo.Instance.CurrentCoins = item.Cost.Sum();
+            for (int level = 1; level <= item.Cost.Length; level++)
             {
-                BuyThroughConfirmation(row.gameObject);
-                Assert.Equal(level, PowerUpLevel(row.item.Name));
+                BuyThroughConfirmation(item.Name);
+                Assert.Equal(level, PowerUpLevel(item.Name));
             }
             Assert.Equal(0, PlayerInfo.Instance.CurrentCoins);
-            Assert.Equal(5, row.item.Level);
+            Assert.Equal(5, item.Level);
         }
 
-        StoreSingleUseItem[] singleUses = store.GetComponentsInChildren<StoreSingleUseItem>();
-        Assert.Equal(StoreInfo.Instance.SingleUses.Count, singleUses.Length);
-        foreach (StoreSingleUseItem row in singleUses)
+        foreach (StoreSingleUse item in StoreInfo.Instance.SingleUses)
         {
-            PlayerInfo.Instance.CurrentCoins = row.item.Cost;
-            int stock = Stock(row.item.Name);
-            BuyThroughConfirmation(row.gameObject);
+            PlayerInfo.Instance.CurrentCoins = item.Cost;
+            int stock = Stock(item.Name);
+            BuyThroughConfirmation(item.Name);
             Assert.Equal(0, PlayerInfo.Instance.CurrentCoins);
-            Assert.Equal(stock + 1, Stock(row.item.Name));
+            Assert.Equal(stock + 1, Stock(item.Name));
         }
+        Assert.Empty(EngineHost.Errors);
+    }
 
-        Assert.Equal(StoreInfo.Instance.Characters.Count, store.GetComponentsInChildren<StoreCharacterItem>().Length);
+    [Fact]
+    public void TheStoreListsLevelsStockPricesAndCoinsAndBackReturnsToTheMenu()
+    {
+        Game.Start();
+        PlayerInfo.Instance.CurrentCoins = 1234;
+        PlayerInfo.Instance.MagnetLevel = 2;
+        PlayerInfo.Instance.Revive = 3;
+        PlayerInfo.Instance.UnlockPuzzlePiece("TurtlePuzzle1");
+        PlayerInfo.Instance.UnlockPuzzlePiece("TurtlePuzzle5");
+        Game.Click("MainMenuBtnStore");
+
+        Assert.StartsWith("MainMenu, Store:", Shell.Screen());
+        Assert.Equal("1234", Game.Find("TotalCoins").GetComponent<UILabel>().text);
+        Assert.Equal(new[] { "强化道具", "道具", "角色" }, Rows<StoreDivider>().Select(d => Text(d, "Label")));
+        Assert.Equal(18, Shell.Buttons().Count(b => b.transform.parent.name == "StoreGrid"));
+        GameObject magnet = Row("Magnet");
+        Assert.Equal("磁铁", Text(magnet, "Name"));
+        Assert.Equal("4000", Text(magnet, "Cost"));
+        Assert.Equal("gui_storeLvlUp_02", magnet.GetComponentsInChildren<UISprite>().Single(s => s.name == "Level").spriteName);
+        Assert.Equal("3", Text(Row("Revive"), "Amount"));
+        Assert.Equal("2/9", Text(Row("Tiziano"), "PuzzlePieces"));
+        Assert.Equal("25000", Text(Row("Tiziano"), "Cost"));
+
+        Game.Click("StoreBtnBack");
+        Assert.StartsWith("MainMenu:", Shell.Screen());
+        Assert.Contains("MainMenuBtnStore", Shell.Buttons().Select(b => b.name));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void AnUpgradeAsksFirstIsShownAtOnceAndKeptAfterARestart()
+    {
+        string file = Path.GetTempFileName();
+        Environment.SetEnvironmentVariable("GAME_PREFS_FILE", file);
+        try
+        {
+            OpenStore(1500);
+            Game.Click(Row("Turbo").name);
+            Game.Click("ConfirmationBtnNo");
+            Assert.Equal(1500, PlayerInfo.Instance.CurrentCoins);
+            Assert.Equal(0, PlayerInfo.Instance.BoostLevel);
+
+            Game.Click(Row("Turbo").name);
+            Assert.Equal("确定要升级加速吗？", Game.Find("Message").GetComponent<UILabel>().text);
+            Game.Click("ConfirmationBtnYes");
+            Assert.Equal("2000", Text(Row("Turbo"), "Cost"));
+            Assert.Equal("500", Game.Find("TotalCoins").GetComponent<UILabel>().text);
+
+            // Too few coins for the next level: the pop-up says so, OK closes it, nothing changes
+            Game.Click(Row("Turbo").name);
+            Assert.Equal("金币不足，需要更多金币！", Game.Find("Message").GetComponent<UILabel>().text);
+            Game.Click("PopUpButton");
+            Assert.Contains(Row("Turbo").name, Shell.Buttons().Select(b => b.name));
+            Assert.Equal(500, PlayerInfo.Instance.CurrentCoins);
+            Assert.Empty(EngineHost.Errors);
+
+            // A new start of the game reads the level back
+            EngineHost.Reset();
+            PlayerPrefs.Reload();
+            Scene.Load();
+            new Shell(TextWriter.Null).Boot();
+            Game.Click("MainMenuBtnStore");
+            Assert.Equal("2000", Text(Row("Turbo"), "Cost"));
+            Assert.Equal(1, PlayerInfo.Instance.BoostLevel);
+            Assert.Empty(EngineHost.Errors);
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_PREFS_FILE", null); PlayerPrefs.Reload(); File.Delete(file); }
+    }
+
+    [Fact]
+    public void APuzzlePieceShowsTheUnlockScreenWithTheNinjaPieceDrawn()
+    {
+        OpenStore(1000);
+        // Only Ninja pieces can be drawn
+        PuzzlePieces pieces = GameObject.FindWithTag("SceneManager").GetComponent<PuzzlePieces>();
+        pieces.turtlePieceWeights = pieces.raidenPieceWeights = pieces.redneckPieceWeights = new float[9];
+
+        BuyThroughConfirmation("Puzzle Piece", false);
+        Assert.Contains("NewMysteryUnlock", Shell.Screen());
+        Assert.Equal("Tsuyoshi", Game.Find("CharacterName").GetComponent<UILabel>().text);
+        UISprite drawn = EngineHost.SceneObjects().Select(g => g.GetComponent<UISprite>()).First(s => s != null && s.color == Color.white && s.spriteName.StartsWith("gui_pzzl_"));
+        Assert.StartsWith("gui_pzzl_nin_0", drawn.spriteName);
+        Assert.Equal(1, Pieces("NinjaPuzzle"));
+
+        ClickOn<NewMysteryUnlockBtnOK>();
+        Assert.DoesNotContain("NewMysteryUnlock", Shell.Screen());
+        Assert.Contains("StoreBtnBack", Shell.Buttons().Select(b => b.name));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ACharacterIsBoughtInItsPuzzleViewOrSelectedWhenWhole()
+    {
+        OpenStore(30000);
+        PlayerInfo.Instance.UnlockPuzzlePiece("NinjaPuzzle3");
+        Game.Click(Row("Tsuyoshi").name);
+        Assert.StartsWith("MainMenu, PuzzleView:", Shell.Screen());
+        Assert.Equal(Color.white, Game.Find("Piece3").GetComponent<UISprite>().color);
+        Assert.Equal(0.3f, Game.Find("Piece4").GetComponent<UISprite>().color.a);
+        Assert.Equal("购买", Game.Find("PuzzleViewBtnConfirm").GetComponentInChildren<UILabel>().text);
+
+        Game.Click("PuzzleViewBtnConfirm");
+        Game.Click("ConfirmationBtnYes");
+        Assert.Equal(5000, PlayerInfo.Instance.CurrentCoins);
+        Assert.Equal(9, Pieces("NinjaPuzzle"));
+        Assert.Equal((int)CharacterEnum.CHAR_NINJA, PlayerInfo.Instance.PlayerCharacter);
+        Assert.StartsWith("MainMenu, Store:", Shell.Screen());
+        Assert.Equal("9/9", Text(Row("Tsuyoshi"), "PuzzlePieces"));
+        Assert.True(Row("Tsuyoshi").GetComponentsInChildren<UILabel>().Single(l => l.name == "Selected").enabled);
+
+        // A whole character is selected from its row at once
+        Game.Click(Row("Mr. Pong").name);
+        Assert.Equal((int)CharacterEnum.CHAR_PANDA, PlayerInfo.Instance.PlayerCharacter);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void BuyingCoinsEndsUnpaidThenTheButtonsComeBack()
+    {
+        OpenStore(100);
+        Game.Click(Row("Wild Bill").name);
+        Game.Click("PuzzleViewBtnMoreCoins");
+        Assert.Contains("BuyCoins", Shell.Screen());
+
+        Game.Click("Purchase5000Coins");
+        Assert.Equal("失败", Game.Find("BackLabel").GetComponent<UILabel>().text);
+        Assert.Empty(Shell.Buttons());
+        EngineHost.Run(2f);
+        Assert.Equal("返回", Game.Find("BackLabel").GetComponent<UILabel>().text);
+        Assert.Contains("PurchaseAdBlocker", Shell.Buttons().Select(b => b.name));
+        Assert.Equal(100, PlayerInfo.Instance.CurrentCoins);
+
+        Game.Click("BuyCoinsBtnBack");
+        Assert.StartsWith("MainMenu, PuzzleView:", Shell.Screen());
+        Assert.Contains("PuzzleViewBtnConfirm", Shell.Buttons().Select(b => b.name));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void APurchaseTheStoreReportsCreditsCoinsOrBlocksAdsAndIsSaved()
+    {
+        string file = Path.GetTempFileName();
+        Environment.SetEnvironmentVariable("GAME_PREFS_FILE", file);
+        try
+        {
+            OpenStore(100);
+            IABAndroidManager.RaisePurchaseSucceeded("coins_500");
+            IABAndroidManager.RaisePurchaseSucceeded("ad_blocker");
+            Assert.False(GameObject.FindWithTag("AdWhirl").GetComponent<AdWhirl>().bannerShown);
+
+            Game.Click(Row("Wild Bill").name);
+            Game.Click("PuzzleViewBtnMoreCoins");
+            Assert.DoesNotContain("PurchaseAdBlocker", Shell.Buttons().Select(b => b.name));
+            Assert.Equal("广告已去除", Game.Find("PurchaseAdBlocker").GetComponentInChildren<UILabel>().text);
+            Assert.Empty(EngineHost.Errors);
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_PREFS_FILE", null); }
+        Assert.Equal(10100, Game.SavedInt(file, "CurrentCoins"));
+        Assert.Equal(1, Game.SavedInt(file, "AdsLocked"));
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void PurchasesAreRestoredAtStartAndARefundUnblocksAds()
+    {
+        int restores = IABAndroid.restoreRequests;
+        Game.Start();
+        Assert.Equal(restores + 1, IABAndroid.restoreRequests);
+        Assert.False(IABAndroid.billingServiceRunning);
+
+        PlayerInfo.Instance.AdsLocked = 1;
+        IABAndroidManager.RaisePurchaseRefunded("ad_blocker");
+        Assert.Equal(0, PlayerInfo.Instance.AdsLocked);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -49,60 +220,81 @@ public class StoreTests
         PlayerPrefs.DeleteAll();
         PlayerInfo.Instance.MusicVolumeLevel = 0.2f;
         PlayerInfo.Instance.EffectsVolumeLevel = 0.7f;
-
-        EngineHost.BeginLoad();
-        GameObject audio = Make("AudioManager", null, typeof(AudioManager));
-        GameObject music = Make("Music", audio, typeof(MusicPlayer));
-        GameObject effects = Make("Effects", audio, typeof(EffectPlayer));
-        EngineHost.EndLoad();
+        Scene.Load();
         EngineHost.Frame();
 
-        Assert.Equal(0.2f, music.GetComponent<AudioSource>().volume);
-        Assert.NotEmpty(effects.GetComponents<AudioSource>());
-        Assert.All(effects.GetComponents<AudioSource>(), source => Assert.Equal(0.7f, source.volume));
+        Assert.Equal(0.2f, Game.Find("MusicPlayer").GetComponent<AudioSource>().volume);
+        AudioSource[] effects = Game.Find("EffectPlayer").GetComponents<AudioSource>();
+        Assert.NotEmpty(effects);
+        Assert.All(effects, source => Assert.Equal(0.7f, source.volume));
         Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
     public void PlayerDeadPostsTheRunsDistanceCoinsAndScore()
     {
-        EngineHost.Reset();
-        PlayerPrefs.DeleteAll();
-
-        EngineHost.BeginLoad();
-        GameObject social = Make("SocialInterface", null, typeof(SocialInterface));
-        social.tag = "SocialInterface";
-        SocialInterface socialInterface = social.GetComponent<SocialInterface>();
+        Game.Start();
+        SocialInterface social = GameObject.FindWithTag("SocialInterface").GetComponent<SocialInterface>();
         // Boards of this test's own, as the platform keeps scores for the whole process
-        string run = System.Guid.NewGuid().ToString();
-        socialInterface.distanceLeaderboardId = "distance " + run;
-        socialInterface.coinsLeaderboardId = "coins " + run;
-        socialInterface.scoreLeaderboardId = "score " + run;
-        Make("ObjectiveManager", null, typeof(UnlockableManager)).tag = "ObjectiveManager";
-        Player player = Make("Player", null, typeof(Player)).GetComponent<Player>();
-        GameObject character = Make("Character", null);
-        EngineHost.EndLoad();
+        string run = Guid.NewGuid().ToString();
+        social.distanceLeaderboardId = "distance " + run;
+        social.coinsLeaderboardId = "coins " + run;
+        social.scoreLeaderboardId = "score " + run;
+        Player player = new GameObject("Player").AddComponent<Player>();
         EngineHost.Frame();
 
-        player.Reset(character);
+        player.Reset(new GameObject("Character"));
         player.Distance = 321.7f;
         player.Coins = 42;
         player.Score = 9000;
         player.SendMessage("Dead");
 
-        Assert.Equal(321, LoadedScore(socialInterface.distanceLeaderboardId));
-        Assert.Equal(42, LoadedScore(socialInterface.coinsLeaderboardId));
-        Assert.Equal(9000, LoadedScore(socialInterface.scoreLeaderboardId));
+        Assert.Equal(321, LoadedScore(social.distanceLeaderboardId));
+        Assert.Equal(42, LoadedScore(social.coinsLeaderboardId));
+        Assert.Equal(9000, LoadedScore(social.scoreLeaderboardId));
         Assert.Empty(EngineHost.Errors);
     }
 
-    // A tap on the row, then Yes on the confirmation it opens
-    static void BuyThroughConfirmation(GameObject row)
+    // A new start with these coins, and the store opened from the main menu
+    static void OpenStore(int coins)
     {
-        row.SendMessage("OnClick");
-        GameObject yes = EngineHost.SceneObjects().Single(g => g.GetComponent<ConfirmationBtnYes>() != null);
-        yes.SendMessage("OnClick");
-        EngineHost.Frame();
+        Game.Start();
+        TemporaryUnlockScreen();
+        PlayerInfo.Instance.CurrentCoins = coins;
+        Game.Click("MainMenuBtnStore");
+    }
+
+    // A tap on the item's row, Yes on the confirmation it opens, and OK on the puzzle-piece unlock screen
+    static void BuyThroughConfirmation(string item, bool closeUnlock = true)
+    {
+        Game.Click(Row(item).name);
+        Game.Click("ConfirmationBtnYes");
+        if (item != "Puzzle Piece") return;
+        EngineHost.Run(2f);
+        if (closeUnlock) ClickOn<NewMysteryUnlockBtnOK>();
+    }
+
+    static void ClickOn<T>() where T : Component
+    {
+        Game.Click(Shell.Buttons().Single(b => b.GetComponent<T>() != null).name);
+    }
+
+    static IEnumerable<GameObject> Rows<T>() where T : Component
+    {
+        return EngineHost.SceneObjects().Where(g => g.GetComponent<T>() != null);
+    }
+
+    // The store's row (named by its place in the grid) that lists the item
+    static GameObject Row(string item)
+    {
+        return Rows<StorePowerUpItem>().Where(g => g.GetComponent<StorePowerUpItem>().item.Name == item)
+            .Concat(Rows<StoreSingleUseItem>().Where(g => g.GetComponent<StoreSingleUseItem>().item.Name == item))
+            .Concat(Rows<StoreCharacterItem>().Where(g => g.GetComponent<StoreCharacterItem>().item.Name == item)).Single();
+    }
+
+    static string Text(GameObject row, string label)
+    {
+        return row.GetComponentsInChildren<UILabel>().Single(l => l.name == label).text;
     }
 
     static int PowerUpLevel(string name)
@@ -135,7 +327,12 @@ public class StoreTests
     static int PiecesUnlocked()
     {
         string[] puzzles = { "NinjaPuzzle", "PandaPuzzle", "RaidenPuzzle", "RedneckPuzzle", "TurtlePuzzle" };
-        return puzzles.Sum(p => Enumerable.Range(1, 9).Count(i => PlayerInfo.Instance.GetPuzzlePiece(p + i) != 0));
+        return puzzles.Sum(Pieces);
+    }
+
+    static int Pieces(string puzzle)
+    {
+        return Enumerable.Range(1, 9).Count(i => PlayerInfo.Instance.GetPuzzlePiece(puzzle + i) != 0);
     }
 
     static long LoadedScore(string board)
@@ -145,119 +342,32 @@ public class StoreTests
         return value;
     }
 
-    // The SceneManager with the prefabs the store uses, booted, then the store screen opened and listed
-    static GameObject OpenStore()
+    // TEMPORARY, until the run's part of the scene (Scene.Run.cs, with NewMysteryUnlock) lands on main:
+    // a minimal puzzle-piece unlock screen, used only while the scene has none.
+    static void TemporaryUnlockScreen()
     {
+        SceneManager manager = GameObject.FindWithTag("SceneManager").GetComponent<SceneManager>();
+        if (manager.UnlockPuzzlePrefab != null) return;
         EngineHost.BeginLoad();
-        GameObject manager = Make("SceneManager", null, typeof(SceneManager), typeof(PuzzlePieces));
-        manager.tag = "SceneManager";
-        Make("UICameraAnchor", null).tag = "UICameraAnchor";
-        Make("ObjectiveManager", null, typeof(UnlockableManager)).tag = "ObjectiveManager";
-        SceneManager scenes = manager.GetComponent<SceneManager>();
-        scenes.SplashScreenPrefab = SplashPrefab();
-        scenes.StorePrefab = StorePrefab();
-        scenes.ConfirmationPrefab = ConfirmationPrefab();
-        scenes.UnlockPuzzlePrefab = UnlockPuzzlePrefab();
+        GameObject root = new GameObject("NewMysteryUnlock");
+        EngineHost.MakePrefab(root);
+        NewMysteryUnlock unlock = root.AddComponent<NewMysteryUnlock>();
+        unlock.CharacterName = Make(root, "CharacterName", typeof(UILabel));
+        unlock.PuzzlePieceName = Make(root, "PuzzlePieceName", typeof(UILabel));
+        unlock.Duplicate = Make(root, "Duplicate", typeof(UILabel));
+        unlock.PuzzleImages = Enumerable.Range(1, 9).Select(i => Make(root, "Piece" + i, typeof(UISprite))).ToArray();
+        unlock.Continue = Make(Make(root, "Panel"), "NewMysteryUnlockBtnOK", typeof(BoxCollider), typeof(NewMysteryUnlockBtnOK));
+        Animation clips = root.AddComponent<Animation>();
+        for (int i = 1; i <= 9; i++)
+            clips.AddClip(new AnimationClip("PuzzleUnlock0" + i, 1f, false, new[] { new AnimationEvent { time = 1f, functionName = "AllowContinue" } }), "PuzzleUnlock0" + i);
+        manager.UnlockPuzzlePrefab = root;
         EngineHost.EndLoad();
-
-        EngineHost.Frame();
-        scenes.ShowStore();
-        EngineHost.Frame();
-        return EngineHost.SceneObjects().Single(g => g.GetComponent<Store>() != null);
     }
 
-    static GameObject SplashPrefab()
-    {
-        GameObject splash = Make("SplashScreen", null, typeof(SplashScreen), typeof(Animation));
-        splash.GetComponent<Animation>().AddClip(new AnimationClip("SplashIntro", 100f, false), "SplashIntro");
-        splash.GetComponent<SplashScreen>().Background = Make("Background", splash, typeof(UISprite));
-        splash.GetComponent<SplashScreen>().Logo = Make("Logo", splash, typeof(UISprite));
-        return Prefab(splash);
-    }
-
-    static GameObject StorePrefab()
-    {
-        GameObject root = Make("Store", null, typeof(Store));
-        Store store = root.GetComponent<Store>();
-        store.TotalCoins = Make("TotalCoins", root, typeof(UILabel));
-        store.MoreCoinsButton = Make("MoreCoins", root);
-        store.BackButton = Make("StoreBtnBack", root, typeof(BoxCollider));
-        store.BackLabel = Make("BackLabel", store.BackButton, typeof(UILabel), typeof(UILocalize));
-        store.StorePanel = Make("StorePanel", root);
-        store.StoreGrid = Make("StoreGrid", store.StorePanel);
-
-        GameObject divider = Make("Divider", null, typeof(StoreDivider), typeof(BoxCollider));
-        divider.GetComponent<StoreDivider>().label = Make("Label", divider, typeof(UILabel), typeof(UILocalize));
-        store.DividerPrefab = Prefab(divider);
-
-        GameObject powerUp = Make("PowerUp", null, typeof(StorePowerUpItem), typeof(BoxCollider));
-        StorePowerUpItem powerUpItem = powerUp.GetComponent<StorePowerUpItem>();
-        powerUpItem.Level = Make("Level", powerUp, typeof(UISprite));
-        powerUpItem.Cost = Make("Cost", powerUp, typeof(UILabel));
-        powerUpItem.Name = Make("Name", powerUp, typeof(UILabel), typeof(UILocalize));
-        powerUpItem.Description = Make("Description", powerUp, typeof(UILabel), typeof(UILocalize));
-        powerUpItem.Icon = Make("Icon", powerUp, typeof(UISprite));
-        powerUpItem.Arrow = Make("Arrow", powerUp, typeof(UISprite));
-        store.PowerUpPrefab = Prefab(powerUp);
-
-        GameObject singleUse = Make("SingleUse", null, typeof(StoreSingleUseItem), typeof(BoxCollider));
-        StoreSingleUseItem singleUseItem = singleUse.GetComponent<StoreSingleUseItem>();
-        singleUseItem.Amount = Make("Amount", singleUse, typeof(UILabel));
-        singleUseItem.Cost = Make("Cost", singleUse, typeof(UILabel));
-        singleUseItem.Name = Make("Name", singleUse, typeof(UILabel), typeof(UILocalize));
-        singleUseItem.Description = Make("Description", singleUse, typeof(UILabel), typeof(UILocalize));
-        singleUseItem.Icon = Make("Icon", singleUse, typeof(UISprite));
-        singleUseItem.Arrow = Make("Arrow", singleUse, typeof(UISprite));
-        store.SingleUsePrefab = Prefab(singleUse);
-
-        GameObject character = Make("Character", null, typeof(StoreCharacterItem), typeof(BoxCollider));
-        StoreCharacterItem characterItem = character.GetComponent<StoreCharacterItem>();
-        characterItem.Name = Make("Name", character, typeof(UILabel));
-        characterItem.Icon = Make("Icon", character, typeof(UISprite));
-        characterItem.Selected = Make("Selected", character, typeof(UILabel));
-        characterItem.PuzzlePieces = Make("PuzzlePieces", character, typeof(UILabel));
-        characterItem.Arrow = Make("Arrow", character, typeof(UISprite));
-        characterItem.Cost = Make("Cost", character, typeof(UILabel));
-        store.CharacterPrefab = Prefab(character);
-
-        return Prefab(root);
-    }
-
-    static GameObject ConfirmationPrefab()
-    {
-        GameObject root = Make("Confirmation", null, typeof(Confirmation));
-        GameObject panel = Make("Panel", root);
-        root.GetComponent<Confirmation>().Message = Make("Message", panel, typeof(UILabel), typeof(UILocalize));
-        Make("ConfirmationBtnYes", panel, typeof(ConfirmationBtnYes), typeof(BoxCollider));
-        Make("ConfirmationBtnNo", panel, typeof(ConfirmationBtnNo), typeof(BoxCollider));
-        return Prefab(root);
-    }
-
-    static GameObject UnlockPuzzlePrefab()
-    {
-        GameObject root = Make("NewMysteryUnlock", null, typeof(NewMysteryUnlock), typeof(Animation));
-        NewMysteryUnlock unlock = root.GetComponent<NewMysteryUnlock>();
-        unlock.CharacterName = Make("CharacterName", root, typeof(UILabel));
-        unlock.PuzzlePieceName = Make("PuzzlePieceName", root, typeof(UILabel));
-        unlock.Duplicate = Make("Duplicate", root, typeof(UILabel));
-        unlock.Continue = Make("Continue", root, typeof(BoxCollider));
-        unlock.PuzzleImages = Enumerable.Range(1, 9).Select(i => Make("Piece" + i, root, typeof(UISprite))).ToArray();
-        return Prefab(root);
-    }
-
-    static GameObject Make(string name, GameObject parent, params System.Type[] components)
+    static GameObject Make(GameObject parent, string name, params Type[] components)
     {
         GameObject go = new GameObject(name, components);
-        if (parent != null)
-        {
-            go.transform.parent = parent.transform;
-        }
+        go.transform.parent = parent.transform;
         return go;
-    }
-
-    static GameObject Prefab(GameObject root)
-    {
-        EngineHost.MakePrefab(root);
-        return root;
     }
 }
