@@ -115,14 +115,14 @@ public class StoreTests
         pieces.turtlePieceWeights = pieces.raidenPieceWeights = pieces.redneckPieceWeights = new float[9];
 
         BuyThroughConfirmation("Puzzle Piece", false);
-        Assert.Contains("NewMysteryUnlock", Shell.Screen());
-        Assert.Equal("Tsuyoshi", Game.Find("CharacterName").GetComponent<UILabel>().text);
-        UISprite drawn = EngineHost.SceneObjects().Select(g => g.GetComponent<UISprite>()).First(s => s != null && s.color == Color.white && s.spriteName.StartsWith("gui_pzzl_"));
+        NewMysteryUnlock unlock = Rows<NewMysteryUnlock>().Single().GetComponent<NewMysteryUnlock>();
+        Assert.Equal("Tsuyoshi", unlock.CharacterName.GetComponent<UILabel>().text);
+        UISprite drawn = unlock.PuzzleImages.Select(p => p.GetComponent<UISprite>()).Single(p => p.color == Color.white);
         Assert.StartsWith("gui_pzzl_nin_0", drawn.spriteName);
         Assert.Equal(1, Pieces("NinjaPuzzle"));
 
         ClickOn<NewMysteryUnlockBtnOK>();
-        Assert.DoesNotContain("NewMysteryUnlock", Shell.Screen());
+        Assert.Empty(Rows<NewMysteryUnlock>());
         Assert.Contains("StoreBtnBack", Shell.Buttons().Select(b => b.name));
         Assert.Empty(EngineHost.Errors);
     }
