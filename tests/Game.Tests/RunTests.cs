@@ -262,7 +262,7 @@ public class RunTests
     }
 
     [Fact]
-    public void TheEndBanksTheRunThenShowsThePieceAndTheObjectivesAndTryAgainAndHomeWork()
+    public void TheEndBanksTheRunThenShowsThePieceAndTheObjectivesAndTryAgainStoreAndHomeWork()
     {
         string file = Path.GetTempFileName();
         Environment.SetEnvironmentVariable("GAME_PREFS_FILE", file);
@@ -289,6 +289,11 @@ public class RunTests
             Game.Click("ObjectiveUnlockBtnOK");
             Assert.StartsWith("EndScreen:", Shell.Screen());
             Game.Click("EndScreenBtnTryAgain");
+            Assert.StartsWith("HUD:", Shell.Screen());
+            Assert.True(Run.Until(() => Shell.Screen().StartsWith("EndScreen")));
+            Game.Click("EndScreenBtnStore");
+            Assert.StartsWith("Store:", Shell.Screen());
+            Game.Click("StoreBtnBack");   // and back into a new run
             Assert.StartsWith("HUD:", Shell.Screen());
             Assert.True(Run.Until(() => Shell.Screen().StartsWith("EndScreen")));
             Game.Click("EndScreenBtnMainMenu");
