@@ -147,9 +147,15 @@ public class StoreTests
         Assert.Equal("9/9", Text(Row("Tsuyoshi"), "PuzzlePieces"));
         Assert.True(Row("Tsuyoshi").GetComponentsInChildren<UILabel>().Single(l => l.name == "Selected").enabled);
 
-        // A whole character is selected from its row at once
+        // A whole character is selected from its row at once, and the next run uses it
         Game.Click(Row("Mr. Pong").name);
         Assert.Equal((int)CharacterEnum.CHAR_PANDA, PlayerInfo.Instance.PlayerCharacter);
+        Game.Click(Row("Tsuyoshi").name);
+        Assert.Equal((int)CharacterEnum.CHAR_NINJA, PlayerInfo.Instance.PlayerCharacter);
+        Game.Click("StoreBtnBack");
+        Game.Click("MainMenuBtnPlay");
+        SceneManager manager = GameObject.FindWithTag("SceneManager").GetComponent<SceneManager>();
+        Assert.Equal(manager.CharacterNinja.name + "(Clone)", GameObject.FindWithTag("World").GetComponent<GameWorld>().characterObj.name);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -259,7 +265,6 @@ public class StoreTests
     static void OpenStore(int coins)
     {
         Game.Start();
-        TemporaryUnlockScreen();
         PlayerInfo.Instance.CurrentCoins = coins;
         Game.Click("MainMenuBtnStore");
     }
@@ -340,34 +345,5 @@ public class StoreTests
         long value = -1;
         Social.LoadScores(board, scores => value = scores.Single(s => s.userID == Social.localUser.id).value);
         return value;
-    }
-
-    // TEMPORARY, until the run's part of the scene (Scene.Run.cs, with NewMysteryUnlock) lands on main:
-    // a minimal puzzle-piece unlock screen, used only while the scene has none.
-    static void TemporaryUnlockScreen()
-    {
-        SceneManager manager = GameObject.FindWithTag("SceneManager").GetComponent<SceneManager>();
-        if (manager.UnlockPuzzlePrefab != null) return;
-        EngineHost.BeginLoad();
-        GameObject root = new GameObject("NewMysteryUnlock");
-        EngineHost.MakePrefab(root);
-        NewMysteryUnlock unlock = root.AddComponent<NewMysteryUnlock>();
-        unlock.CharacterName = Make(root, "CharacterName", typeof(UILabel));
-        unlock.PuzzlePieceName = Make(root, "PuzzlePieceName", typeof(UILabel));
-        unlock.Duplicate = Make(root, "Duplicate", typeof(UILabel));
-        unlock.PuzzleImages = Enumerable.Range(1, 9).Select(i => Make(root, "Piece" + i, typeof(UISprite))).ToArray();
-        unlock.Continue = Make(Make(root, "Panel"), "NewMysteryUnlockBtnOK", typeof(BoxCollider), typeof(NewMysteryUnlockBtnOK));
-        Animation clips = root.AddComponent<Animation>();
-        for (int i = 1; i <= 9; i++)
-            clips.AddClip(new AnimationClip("PuzzleUnlock0" + i, 1f, false, new[] { new AnimationEvent { time = 1f, functionName = "AllowContinue" } }), "PuzzleUnlock0" + i);
-        manager.UnlockPuzzlePrefab = root;
-        EngineHost.EndLoad();
-    }
-
-    static GameObject Make(GameObject parent, string name, params Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.transform.parent = parent.transform;
-        return go;
     }
 }
