@@ -12,6 +12,7 @@ public static class Program
         shell.Boot();
         string line;
         while ((line = Console.ReadLine()) != null && shell.Do(line)) { }
+        PlayerPrefs.Save();   // as Unity writes the preferences when the application quits
         return 0;
     }
 }
