@@ -128,6 +128,20 @@ public class StoreTests
     }
 
     [Fact]
+    public void TheDrawnPieceIsKeptWhenTheProgramEnds()
+    {
+        string file = Path.GetTempFileName();
+        Game.SavedInt(file, "CurrentCoins", 1000);
+        string output = Game.RunExample("click MainMenuBtnStore\nclick j\nclick ConfirmationBtnYes\nwait 1\n", "GAME_PREFS_FILE", file);
+        Assert.Contains("NewMysteryUnlock", output);
+        Assert.Equal(0, Game.SavedInt(file, "CurrentCoins"));
+        Assert.Single(File.ReadAllLines(file), l => l.Contains("Puzzle") && l.EndsWith("\t1"));
+        Assert.DoesNotContain("Error:", output);
+        Assert.DoesNotContain("Exception:", output);
+        File.Delete(file);
+    }
+
+    [Fact]
     public void ACharacterIsBoughtInItsPuzzleViewOrSelectedWhenWhole()
     {
         OpenStore(30000);
