@@ -40,6 +40,9 @@ public static partial class Scene
         coins.normalInitialSpawnDelay = 3;
         coins.coinPrefabs = new List<GameObject> { Coin("CoinBronze", 1), Coin("CoinSilver", 2), Coin("CoinGold", 3) };
         Track(gameWorld);
+        GameObject fog = new GameObject("GroundFog");
+        fog.AddComponent<Renderer>();
+        fog.AddComponent<GroundFog>();
 
         manager.GameWorld = world;
         manager.PlayerPrefab = Prefab("Player");
@@ -73,6 +76,9 @@ public static partial class Scene
         Gate(overlook, "CameraTop", 1).AddComponent<CameraTrans>().height = CameraTrans.WorldHeight.WH_HIGH;
         Gate(overlook, "CameraMid", 16).AddComponent<CameraTrans>().height = CameraTrans.WorldHeight.WH_MID;
         rests[1].prefabs.Add(overlook);
+        GameObject props = Child(rests[2].prefabs[0], "Props");   // one of them stays on each such block
+        props.AddComponent<DestroyRandomChildObjects>().objects = new List<GameObject> {
+            Child(props, "Lantern", new Vector3(10, 0, 3)), Child(props, "Cart", new Vector3(15, 0, 3)), Child(props, "Barrel", new Vector3(20, 0, 3)) };
 
         List<GameObject> hazards = new List<GameObject> { JumpBlock("JumpBarrier", 30), RollBlock("RollBar", 30), PitBlock(), GrappleBlock() };
         WorldBlock dodgeLeft = DodgeBlock("DodgeLeft", 1), dodgeRight = DodgeBlock("DodgeRight", -1);
@@ -87,6 +93,11 @@ public static partial class Scene
         powerUps.propSet.AddComponent<PropSet>().props = new List<GameObject> {
             Pickup<PickUpEffectBoost>("Boost"), Pickup<PickUpEffectMagnet>("Magnet"), Pickup<PickUpEffectInvincible>("Invincible"),
             Pickup<PickUpEffectSlowTime>("SlowTime"), Pickup<PickUpEffectComboBoost>("ComboBoost"), Pickup<PickUpEffectSupriseBox>("SurpriseBox") };
+        GameObject box = powerUps.propSet.GetComponent<PropSet>().props[5];
+        box.AddComponent<Renderer>();
+        CustomPickupScript boxTexts = box.AddComponent<CustomPickupScript>();
+        boxTexts.english = new Material { name = "MysteryBoxEnglish" };
+        boxTexts.chinese = new Material { name = "MysteryBoxChinese" };
         GameObject hugeCoin = Pickup<PickUpEffectHugeCoin>("HugeCoin");
         hugeCoin.GetComponent<PickUpEffectHugeCoin>().scores = new[] { 25, 50, 75, 100, 150, 200 };
         powerUps.propSet.GetComponent<PropSet>().props.Add(hugeCoin);
@@ -331,6 +342,7 @@ public static partial class Scene
     {
         GameObject go = Pickup<PickUpEffectCoin>(name);
         go.tag = "Coin";
+        go.AddComponent<DestroyOffScreen>();
         go.GetComponent<PickUpEffectCoin>().score = score;
         return go;
     }
@@ -364,6 +376,14 @@ public static partial class Scene
         GameObject shadow = Prefab("Shadow");
         shadow.AddComponent<PlayerShadow>();
         GameObject trail = Prefab("Trail");
+        trail.AddComponent<MeshFilter>();
+        trail.AddComponent<Renderer>();
+        MyGeomTrail geometry = trail.AddComponent<MyGeomTrail>();
+        geometry.numberSegments = 10;
+        geometry.segmentLength = 0.5f;
+        geometry.width = 0.3f;
+        geometry.objectTrailing = Child(trail, "Anchor", new Vector3(0, 1, 0));
+        geometry.objectTrailing.AddComponent<Rigidbody>().isKinematic = true;
         GameObject magnet = Prefab("Magnet");
         magnet.AddComponent<Renderer>();
         AnimationClip[] clips = {

@@ -15,6 +15,12 @@ namespace UnityEngine
 		// achievement id -> percent done
 		private static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
+		// host: the achievements reported, with their progress (not Unity API; the tests read it).
+		public static IDictionary<string, double> reportedAchievements
+		{
+			get { return achievements; }
+		}
+
 		public static ILocalUser localUser
 		{
 			get { return user; }

@@ -20,6 +20,7 @@ public class MenuTests
     }
 
     [Theory]
+    [InlineData("MainMenuBtnStore", "Store", "StoreBtnBack")]
     [InlineData("MainMenuBtnOption", "Options", "OptionsBtnBack")]
     [InlineData("MainMenuBtnObjectives", "Objectives", "ObjectivesBtnBack")]
     [InlineData("MainMenuBtnStats", "Stats", "StatsBtnBack")]
