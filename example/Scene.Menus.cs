@@ -128,11 +128,11 @@ public static partial class Scene
         return root;
     }
 
-    // A label whose text comes from the language file by the key the game sets.
-    internal static GameObject Localized(GameObject parent, string name)
+    // A label whose text comes from the language file by its key (the scene's, or the one the game sets).
+    internal static GameObject Localized(GameObject parent, string name, string key = null)
     {
         GameObject go = Label(parent, name, "").gameObject;
-        go.AddComponent<UILocalize>();
+        go.AddComponent<UILocalize>().key = key;
         return go;
     }
 

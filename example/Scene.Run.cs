@@ -320,7 +320,7 @@ public static partial class Scene
     {
         GameObject go = Block<WorldBlock>(name, 10, 0).gameObject;
         GameObject hint = Prefab(key);
-        Caption(hint, key, key);
+        Localized(hint, key, key);
         HUDBtnStartOnly shown = hint.AddComponent<HUDBtnStartOnly>();
         shown.lifeTime = 3;
         shown.fadeTime = 0.5f;
@@ -431,18 +431,10 @@ public static partial class Scene
         return go;
     }
 
-    // A label whose text is the language's text for the key.
-    static UILabel Caption(GameObject parent, string name, string key)
-    {
-        GameObject go = Localized(parent, name);
-        go.GetComponent<UILocalize>().key = key;
-        return go.GetComponent<UILabel>();
-    }
-
     static GameObject Btn<T>(GameObject parent, string name, string key) where T : Component
     {
         GameObject go = Button<T>(parent, name, null);
-        Caption(go, key, key);
+        Localized(go, key, key);
         return go;
     }
 
@@ -455,7 +447,7 @@ public static partial class Scene
         hud.PauseButton = Button<HUDBtnPause>(buttons, "HUDBtnPause", null);
         hud.PauseButtonBack = Child(hud.PauseButton, "Back");
         hud.PauseButtonBack.AddComponent<UISlicedSprite>();
-        hud.PauseButtonText = Caption(hud.PauseButton, "HUDPause", "HUDPause").gameObject;
+        hud.PauseButtonText = Localized(hud.PauseButton, "HUDPause", "HUDPause");
         hud.BoostButton = StartOnly<HUDBtnBoost>(buttons, "HUDBtnBoost", "HUDBoost");
         hud.SuperBoostButton = StartOnly<HUDBtnSuperBoost>(buttons, "HUDBtnSuperBoost", "HUDSuperBoost");
         hud.HardModeButton = StartOnly<HUDBtnHardMode>(buttons, "HUDBtnHardMode", "HUDHardMode");
@@ -510,7 +502,7 @@ public static partial class Scene
         GameObject go = Prefab("Countdown");
         Countdown countdown = go.AddComponent<Countdown>();
         countdown.label = Label(go, "Count", "").gameObject;
-        countdown.Go = Caption(go, "Go", "CountdownGo").gameObject;
+        countdown.Go = Localized(go, "Go", "CountdownGo");
         return go;
     }
 

@@ -97,14 +97,6 @@ public static partial class Scene
         return row;
     }
 
-    // A localized label that starts with a key of its own.
-    static GameObject Localized(GameObject parent, string name, string key)
-    {
-        GameObject label = Localized(parent, name);
-        label.GetComponent<UILocalize>().key = key;
-        return label;
-    }
-
     static GameObject ConfirmationPrefab()
     {
         GameObject root = Prefab("Confirmation");

@@ -201,7 +201,7 @@ public class RunTests
         Assert.Equal(0, PlayerInfo.Instance.StartBoost);
         Assert.NotNull(Run.Player.GetComponent<PowerupStartBoost>());
         EngineHost.Run(6);
-        Assert.Empty(Shell.Buttons().Where(b => b.GetComponent<HUDBtnStartOnly>() != null));
+        Assert.DoesNotContain(Shell.Buttons(), b => b.GetComponent<HUDBtnStartOnly>() != null);
         Assert.Empty(EngineHost.Errors);
     }
 
