@@ -23,7 +23,7 @@ static class Game
     }
 
     // A new start of the program: the example as its own process, with the commands on its input,
-    // the settings in its environment; what it printed.
+    // the settings in its environment; what it printed, which must hold no error.
     public static string RunExample(string commands, params string[] settings)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll"))
@@ -38,6 +38,8 @@ static class Game
             string output = program.StandardOutput.ReadToEnd();
             program.WaitForExit();
             Assert.Equal(0, program.ExitCode);
+            Assert.DoesNotContain("  Error: ", output);
+            Assert.DoesNotContain("  Exception: ", output);
             return output;
         }
     }

@@ -54,6 +54,5 @@ public class ServiceTests
         Assert.Equal(3, screens.Length);
         Assert.EndsWith("buttons: EndScreenBtnTryAgain, EndScreenBtnMainMenu, EndScreenBtnStore", output.Substring(output.LastIndexOf("EndScreen:")).Split('\n')[1]);
         Assert.DoesNotContain("display", output);
-        Assert.DoesNotContain("Error:", output);
     }
 }

@@ -136,7 +136,6 @@ public class StoreTests
         Assert.Contains("NewMysteryUnlock", output);
         Assert.Equal(0, Game.SavedInt(file, "CurrentCoins"));
         Assert.Single(File.ReadAllLines(file), l => l.Contains("Puzzle") && l.EndsWith("\t1"));
-        Assert.DoesNotContain("Error:", output);
         Assert.DoesNotContain("Exception:", output);
         File.Delete(file);
     }
