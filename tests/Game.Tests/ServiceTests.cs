@@ -39,6 +39,12 @@ public class ServiceTests
         Assert.Equal("1", Run.Label("TotalRuns"));
         Assert.Equal(((int)player.Distance).ToString(), Run.Label("BestDistance"));
         Assert.Equal("1", Run.Label("Deaths"));
+        Game.Click("StatsBtnBack");
+        Game.Click("MainMenuBtnObjectives");
+        ObjectiveListItem[] rows = Game.Find("Objectives(Clone)").GetComponentsInChildren<ObjectiveListItem>();
+        Assert.Equal(GameObject.FindWithTag("ObjectiveManager").GetComponents<Unlockable>().Length, rows.Length);
+        ObjectiveListItem unlocked = Assert.Single(rows, r => r.Image.GetComponent<UISprite>().color.a == 1);
+        Assert.Equal("满级磁铁", unlocked.Title.GetComponent<UILabel>().text);
         Assert.Empty(EngineHost.Errors);
     }
 
