@@ -237,5 +237,6 @@ public class PuzzleView : MonoBehaviour
         {
             collisionItem.GetComponent<BoxCollider>().enabled = true;
         }
+        UpdateInfo();
     }
 }

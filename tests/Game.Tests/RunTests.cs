@@ -329,6 +329,26 @@ public class RunTests
     }
 
     [Fact]
+    public void ATutorialTickedAgainInOptionsEndsAgain()
+    {
+        Run.Play();
+        Assert.True(Run.Autoplay(60, () => PlayerInfo.Instance.ShowTutorial == 0));
+        Game.Click("HUDBtnPause");
+        Game.Click("PauseBtnMainMenu");
+        EngineHost.Run(1);
+        Game.Click("MainMenuBtnOption");
+        Game.Click("TutorialCheckBox");
+        Game.Click("OptionsBtnBack");
+        FlurryAndroid.loggedEvents.Clear();
+        Game.Click("MainMenuBtnPlay");
+        Assert.True(Run.Until(() => Shell.Screen().Contains("TutorialJump: ")));
+        Assert.True(Run.Autoplay(60, () => PlayerInfo.Instance.ShowTutorial == 0));
+        Assert.Contains("Played Through Tutorial", FlurryAndroid.loggedEvents);
+        Assert.True(Run.Until(() => Shell.Screen().StartsWith("EndScreen")));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void YouIsMarkedAtTheBestDistanceAndCameraTriggersMoveTheCamera()
     {
         Run.Play("ShowTutorial", 0, "BestDistance", 150);

@@ -173,6 +173,20 @@ public class StoreTests
     }
 
     [Fact]
+    public void AWindowClosedOverThePuzzleViewLeavesOnlyTheOwnedPiecesLit()
+    {
+        OpenStore(100);
+        PlayerInfo.Instance.UnlockPuzzlePiece("NinjaPuzzle2");
+        Game.Click(Row("Tsuyoshi").name);
+        Game.Click("PuzzleViewBtnConfirm");
+        Game.Click("PopUpButton");   // not enough coins
+        Assert.Contains("PuzzleViewBtnConfirm", Shell.Buttons().Select(b => b.name));
+        float[] owned = { 0.3f, 1, 0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 0.3f, 0.3f };
+        Assert.Equal(owned, Enumerable.Range(1, 9).Select(i => Game.Find("Piece" + i).GetComponent<UISprite>().color.a));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void BuyingCoinsEndsUnpaidThenTheButtonsComeBack()
     {
         OpenStore(100);

@@ -6,6 +6,11 @@ public class EndTutorialTrigger : MonoBehaviour {
 	{
 		activated = false;
 	}
+
+	void PoolStart()
+	{
+		Start();
+	}
 	
 	void OnTriggerEnter (Collider collider) {
 		if(activated)
