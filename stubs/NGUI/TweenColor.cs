@@ -1,44 +1,33 @@
-// Stand-in for NGUI 2.x's UITweener and TweenColor, written for this project from the game's calls; not NGUI's code.
+// Stand-in for NGUI 2.x's TweenColor, written for this project from the game's calls; not NGUI's code.
 using UnityEngine;
 
-// Runs a tween over `duration` seconds of real time (tweens ignore Time.timeScale), then disables itself.
-public abstract class UITweener : IgnoreTimeScale
+// Moves the colour of the widget (UILabel, UISprite...) on its object over `duration` seconds of real time
+// (tweens ignore Time.timeScale, so a paused game keeps them moving), then disables itself.
+public class TweenColor : MonoBehaviour
 {
-    public float duration = 1f;
+    Color from = Color.white;
+    Color to = Color.white;
+    float duration = 1f;
     float mElapsed;
+    float mLastTime;
 
-    // Restarts the tween from its beginning.
-    protected void Restart()
-    {
-        mElapsed = 0f;
-        ResetRealTime();
-    }
-
-    protected void Update()
-    {
-        mElapsed += UpdateRealTimeDelta();
-        float factor = duration > 0f ? Mathf.Clamp01(mElapsed / duration) : 1f;
-        Sample(factor);
-        if (factor >= 1f) enabled = false;
-    }
-
-    // Applies the tween at `factor` (0 = start, 1 = end).
-    protected abstract void Sample(float factor);
-}
-
-public class TweenColor : UITweener
-{
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    // The colour of the widget (UILabel, UISprite...) on this object.
-    public Color color
+    Color color
     {
         get { UIWidget w = GetComponent<UIWidget>(); return (Object)w != null ? w.color : to; }
         set { UIWidget w = GetComponent<UIWidget>(); if ((Object)w != null) w.color = value; }
     }
 
-    protected override void Sample(float factor)
+    void Update()
+    {
+        float now = Time.realtimeSinceStartup;
+        mElapsed += Mathf.Max(0f, now - mLastTime);
+        mLastTime = now;
+        float factor = duration > 0f ? Mathf.Clamp01(mElapsed / duration) : 1f;
+        Sample(factor);
+        if (factor >= 1f) enabled = false;
+    }
+
+    void Sample(float factor)
     {
         // The end colour is set exactly, so callers may compare it with Equals.
         color = factor >= 1f ? to : Color.Lerp(from, to, factor);
@@ -52,7 +41,8 @@ public class TweenColor : UITweener
         tc.from = tc.color;
         tc.to = to;
         tc.duration = duration;
-        tc.Restart();
+        tc.mElapsed = 0f;
+        tc.mLastTime = Time.realtimeSinceStartup;
         if (duration <= 0f)
         {
             tc.Sample(1f);

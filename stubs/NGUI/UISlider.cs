@@ -1,28 +1,7 @@
-// Stand-in for NGUI 2.x's IgnoreTimeScale and UISlider, written for this project from the game's calls; not NGUI's code.
+// Stand-in for NGUI 2.x's UISlider, written for this project from the game's calls; not NGUI's code.
 using UnityEngine;
 
-// Base of the components that run on real time, unaffected by Time.timeScale (a paused game keeps them moving).
-public class IgnoreTimeScale : MonoBehaviour
-{
-    float mLastTime = -1f;
-
-    // Unscaled seconds since the previous call (0 on the first call or after ResetRealTime).
-    protected float UpdateRealTimeDelta()
-    {
-        float now = Time.realtimeSinceStartup;
-        float delta = mLastTime < 0f ? 0f : Mathf.Max(0f, now - mLastTime);
-        mLastTime = now;
-        return delta;
-    }
-
-    // Makes the next UpdateRealTimeDelta measure from now.
-    protected void ResetRealTime()
-    {
-        mLastTime = Time.realtimeSinceStartup;
-    }
-}
-
-public class UISlider : IgnoreTimeScale
+public class UISlider : MonoBehaviour
 {
     float mValue = 1f;
 

@@ -11,17 +11,12 @@ public static class FlurryAndroid
 {
     // The stand-in's record, not Flurry API: for tests and the host to read.
     public static bool sessionOpen;
-    public static int sessionStarts;
-    public static readonly List<string> loggedEvents = new List<string>();                              // event names, in order
-    public static readonly List<Dictionary<string, string>> loggedEventParameters = new List<Dictionary<string, string>>(); // beside loggedEvents; null when none
+    public static readonly List<string> loggedEvents = new List<string>();   // event names, in order
     public static readonly HashSet<string> openTimedEvents = new HashSet<string>();
-    public static readonly HashSet<string> fetchedAdSpaces = new HashSet<string>();
-    public static readonly List<string> displayedAdRequests = new List<string>();                       // "space SIZE"
 
     public static void onStartSession(string apiKey, bool enableLogging, bool enableTestAds)
     {
         sessionOpen = true;
-        sessionStarts++;
         Debug.Log("Flurry: session started");
     }
 
@@ -42,24 +37,21 @@ public static class FlurryAndroid
         Debug.Log("Flurry: timed event ended: " + eventName);
     }
 
-    // Recorded only: no ad arrives, so adAvailableForSpaceEvent / spaceDidReceiveAdEvent are never raised.
+    // Logged only: no ad arrives, so adAvailableForSpaceEvent / spaceDidReceiveAdEvent are never raised.
     public static void fetchAdsForSpace(string adSpace, FlurryAdSizeAndroid adSize)
     {
-        fetchedAdSpaces.Add(adSpace);
         Debug.Log("Flurry: fetch ads for space " + adSpace + " (" + adSize + ")");
     }
 
-    // Recorded only: nothing is shown.
+    // Logged only: nothing is shown.
     public static void displayAd(string adSpace, FlurryAdSizeAndroid adSize, long timeout)
     {
-        displayedAdRequests.Add(adSpace + " " + adSize);
         Debug.Log("Flurry: display ad " + adSpace + " (" + adSize + "): no ad");
     }
 
     static void Record(string eventName, Dictionary<string, string> parameters, bool isTimed)
     {
         loggedEvents.Add(eventName);
-        loggedEventParameters.Add(parameters == null ? null : new Dictionary<string, string>(parameters));
         if (isTimed) openTimedEvents.Add(eventName);
         string text = "Flurry: event " + eventName;
         if (parameters != null) foreach (var p in parameters) text += " " + p.Key + "=" + p.Value;

@@ -9,7 +9,6 @@ public static class IABAndroid
 {
     // The stand-in's record, not Prime31 API: for tests and the host to read.
     public static bool billingServiceRunning;
-    public static readonly List<string> purchaseRequests = new List<string>();  // SKUs asked for, test SKUs included
     public static int restoreRequests;
 
     // Google's test SKUs, asked for by testPurchaseProduct / testRefundedProduct.
@@ -25,7 +24,6 @@ public static class IABAndroid
 
     public static void purchaseProduct(string sku)
     {
-        purchaseRequests.Add(sku);
         Debug.Log("IAB: purchase " + sku + " (ends unpaid)");
         IABAndroidManager.Raise(() => IABAndroidManager.RaisePurchaseCancelled(sku));
     }

@@ -102,7 +102,6 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Application.quitRequested = false;
-            Application.openedURLs.Clear();
             fixedAccumulator = 0;
             Log.Clear();
         }

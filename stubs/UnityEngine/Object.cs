@@ -68,9 +68,7 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public Rigidbody rigidbody { get { return owner.rigidbody; } }
         public Renderer renderer { get { return owner.renderer; } }
-        public Collider collider { get { return owner.collider; } }
         public Animation animation { get { return owner.animation; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
@@ -82,11 +80,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
         public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
     }
 
     public class Behaviour : Component
@@ -142,7 +137,6 @@ namespace UnityEngine
             return go;
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return transformComponent; } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -171,8 +165,6 @@ namespace UnityEngine
             foreach (Transform t in transformComponent.SelfAndDescendants()) t.gameObject.activeSelf = state;
             EngineHost.Refresh(this);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public T GetComponent<T>() where T : Component
         {

@@ -55,10 +55,9 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android; // host: settable
         public static int targetFrameRate { get; set; }
         // host: what the game asked of the system, recorded instead of done.
-        public static readonly List<string> openedURLs = new List<string>();
         public static bool quitRequested { get; internal set; }
 
-        public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
         // As Unity does on quitting, the preferences are written.
         public static void Quit() { quitRequested = true; PlayerPrefs.Save(); }
     }
