@@ -426,7 +426,7 @@ public static partial class Scene
         GameObject go = Prefab(name);
         ParticleSystem particles = go.AddComponent<ParticleSystem>();
         particles.loop = false;
-        particles.duration = particles.startLifetime = 0.3f;
+        particles.emitDuration = particles.startLifetime = 0.3f;
         go.AddComponent<ShortLivedParticle>();
         return go;
     }

@@ -147,6 +147,7 @@ public class CoinSpawnManager : MonoBehaviour
 			if(pathLength > 0)
 			{
 				pathLength = -1;
+				path = -1;
 				currentDelay = UnityEngine.Random.Range(standardSpawnDelayMin / 2, (standardSpawnDelayMax / 2) + 1);
 			}
 		}

@@ -158,7 +158,7 @@ public class ComboIndicator : MonoBehaviour
 							{
 								fillPercent = -1;
 							}
-							else if(distance >= optimalDistance)
+							else if(distance >= scaledOptimalDistance)
 							{
 								fillPercent = Mathf.InverseLerp( scaledStartDistance, scaledOptimalDistance, deltaX );
 							}

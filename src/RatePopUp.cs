@@ -59,6 +59,7 @@ public class RatePopUp : MonoBehaviour
                 {
                     response = RatePopUpConnection.RPUC_SUCCEEDED;
                 }
+                connectionTesting = null;
             }
             else
             {

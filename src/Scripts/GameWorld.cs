@@ -242,6 +242,7 @@ public class GameWorld : MonoBehaviour
 			       
 			if(backTracker == null) {
 				Debug.LogError("Unable to revive, block doesn't exist in any chain.");
+				recoveryMode = false;
 				SceneManager.BroadcastMessage("ChangeState", GameState.GS_ENDSCREEN);
 				return;
 			}
@@ -508,7 +509,7 @@ public class GameWorld : MonoBehaviour
 			}
 			else if(recoverDistance <= totalRecoverDistance * recoverySlowDownDistPrct) {
 				//Last bit slowdown
-				float currentSpeedPercentage = (totalRecoverDistance - (totalRecoverDistance * recoverySlowDownDistPrct)) / (totalRecoverDistance - recoverDistance);
+				float currentSpeedPercentage = recoverDistance / (totalRecoverDistance * recoverySlowDownDistPrct);
 				currentSpeedPercentage = -2 * (currentSpeedPercentage * currentSpeedPercentage * currentSpeedPercentage) + 3 * (currentSpeedPercentage * currentSpeedPercentage);
 				velocitySpeed = -Mathf.Max(45 * currentSpeedPercentage, 15);
 

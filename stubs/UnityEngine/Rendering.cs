@@ -77,7 +77,9 @@ namespace UnityEngine
     {
         [SerializeField] bool emission = true;
         public bool loop = true;
-        public float duration = 1;
+        // host: how long it emits; Unity's duration is read-only, set in the editor.
+        public float emitDuration = 1;
+        public float duration { get { return emitDuration; } }
         public float startLifetime = 1;
         [System.NonSerialized] float bornAt = -1, stoppedAt = float.MaxValue;
 

@@ -22,7 +22,26 @@ public class PartsTests
         List<GameObject> props = EngineHost.SceneObjects().Where(g => g.name == "Props").ToList();
         Assert.NotEmpty(props);
         Assert.All(props, p => Assert.Equal(1, p.transform.childCount));
+
+        int[] steps = new int[2];   // a run's steps, then the next run's: the same, not twice as many
+        for (int run = 0; run < 2; run++)
+        {
+            Game.Click("HUDBtnPause");
+            Game.Click("PauseBtnNewGame");
+            EngineHost.Run(0.5f);
+            Steps counter = Run.Runner.GetComponentInChildren<Animation>().gameObject.AddComponent<Steps>();
+            EngineHost.Run(1);
+            steps[run] = counter.count;
+        }
+        Assert.True(steps[0] > 0);
+        Assert.Equal(steps[0], steps[1]);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    class Steps : MonoBehaviour
+    {
+        public int count;
+        void RightFootSound() { count++; }
     }
 
     [Fact]

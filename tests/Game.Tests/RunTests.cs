@@ -65,14 +65,15 @@ static class Run
     }
 
     // One of the power-up block's pick-ups, from the pool onto the last block as the block places it, 4 ahead of
-    // the runner; it is taken at once.
-    public static void Pick(string name)
+    // the runner (taken at once) or as far as asked.
+    public static GameObject Pick(string name, float ahead = 4)
     {
         WorldBlock block = World.initialTileset.GetComponent<TileSet>().powerupBlockPrefab.GetComponent<WorldBlock>();
         GameObject pickup = ObjectPoolManager.CreateObject(block.propSet.GetComponent<PropSet>().props.Find(p => p.name == name));
         pickup.transform.parent = BlockChain.chainRegistery[0].GetFinalLink().Value.transform;
-        pickup.transform.position = Runner.transform.position + new Vector3(4, 0.5f, 0);
+        pickup.transform.position = Runner.transform.position + new Vector3(ahead, 0.5f, 0);
         Autoplay(0.5f);
+        return pickup;
     }
 }
 
@@ -118,6 +119,10 @@ public class RunTests
         Assert.Equal("StartRolling", Run.State());
         Assert.Equal(1, Run.Player.numJumps);
         Assert.Equal(2, Run.Player.numRolls);
+        EngineHost.PressKey(KeyCode.W);   // a jump out of a roll stands the runner up again
+        EngineHost.Run(0.1f);
+        Assert.Equal("Jumping", Run.State());
+        Assert.True(Game.Find("UpperBody").collider.enabled);
         EngineHost.SetAcceleration(new Vector3(-0.15f, 0.15f, -1));
         EngineHost.Run(0.5f);
         Assert.Equal(3, Run.Runner.transform.position.z, 1);   // all the way left
@@ -174,6 +179,73 @@ public class RunTests
         Assert.Equal(1, Time.timeScale);
         Run.Pick("SurpriseBox");
         Assert.Equal(1u, GameObject.FindWithTag("SceneManager").GetComponent<PuzzlePieces>().GetNumPiecesToUnlock());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void AComboBoostEndsAndGivesTheComboBackWithNoHudOnScreen()
+    {
+        Run.Play("ShowTutorial", 0);
+        UnityEngine.Object.Destroy(GameObject.FindWithTag("UICameraAnchor").GetComponentInChildren<HUD>().gameObject);
+        Run.Pick("ComboBoost");
+        Assert.True(Run.Runner.OverrideCombo);
+        Assert.True(Run.Autoplay(14, () => Run.Player.GetComponent<PowerupComboBoost>() == null));
+        Assert.False(Run.Runner.OverrideCombo);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ABobbingPickUpBobsWhereItWasPlaced()
+    {
+        Run.Play("ShowTutorial", 0);
+        Pickup magnet = Run.Pick("Magnet", 40).GetComponent<Pickup>();
+        magnet.bobs = true;
+        magnet.positionYRange = 1;
+        magnet.deltaPositionSpeed = 2;
+        Vector3 placed = magnet.transform.localPosition;
+        EngineHost.Run(0.3f);
+        Assert.Equal(placed.x, magnet.transform.localPosition.x, 3);
+        Assert.InRange(magnet.transform.position.y, 0, 1);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ACoinPathOnAChainThatACornerTakesAwayIsDropped()
+    {
+        Run.Play("ShowTutorial", 0);
+        UnityEngine.Random.seed = 5;   // a track where that happens early
+        CoinSpawnManager coins = Run.World.GetComponent<CoinSpawnManager>();
+        bool onPath = false;
+        Assert.True(Run.Autoplay(60, () =>
+        {
+            bool gone = onPath && coins.GetSpawnerChain() == null;
+            onPath = coins.GetSpawnerChain() != null && coins.GetStartCoinPath() != -1;
+            return gone;
+        }));
+        Assert.True(Run.Until(() => coins.GetSpawnerChain() != null, 5));
+        Assert.Equal(-1, coins.GetStartCoinPath());   // no coins until a new path starts after the wait
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void AtSpeedTheComboMeterEmptiesOnceTheRunnerIsPastTheBestPoint()
+    {
+        Run.Play("ShowTutorial", 0, "HardMode", 1);
+        Game.Click("HUDBtnHardMode");   // the speed rises from 15 s on
+        Run.Autoplay(25);
+        Assert.True(Run.World.velocitySpeed > 40);   // the meter's distances twice as long or more
+        List<float> fills = new List<float>();
+        Run.Autoplay(5, () =>
+        {
+            foreach (ComboIndicator indicator in EngineHost.SceneObjects().Select(g => g.GetComponent<ComboIndicator>()).Where(c => c != null && c.hazard != null && !c.clearedHazard))
+            {
+                float distance = Vector3.Distance(indicator.transform.position, Run.Runner.transform.position);
+                if (distance > 6 && distance < 10) fills.Add(indicator.filled.GetComponent<UIFilledSprite>().fillAmount);
+            }
+            return false;
+        });
+        Assert.NotEmpty(fills);
+        Assert.All(fills, fill => Assert.InRange(fill, 0, 0.9f));
         Assert.Empty(EngineHost.Errors);
     }
 

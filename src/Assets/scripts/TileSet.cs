@@ -63,7 +63,7 @@ public class TileSet : MonoBehaviour
 					{
 						weightedRandom -= prefabs[idx].GetComponent<WorldBlock>().weight;
 					}
-				} while (weightedRandom > 0 && idx < prefabs.Count);
+				} while (weightedRandom > 0 && idx < prefabs.Count - 1);
 				
 				if (prefabs.Count > 1)
 				{
@@ -150,6 +150,7 @@ public class TileSet : MonoBehaviour
 		UnityEngine.Object retVal = null;
 		if (transitionCounts.Count != neighborTransitionPrefabs.Count)
 		{
+			transitionCounts.Clear();
 			transitionCounts.Capacity = neighborTransitionPrefabs.Count;
 			for (i = 0; i < transitionCounts.Capacity; ++i)
 			{

@@ -352,7 +352,7 @@ public class CHSpline : MonoBehaviour
 
         a = p0;
         float t, t2, t3;
-        for (float i = 1; i < 19; i++)
+        for (float i = 1; i < 20; i++)
         {
             t = i / 20;
             t2 = t * t;

@@ -170,6 +170,7 @@ public class TouchRunnerInput : RunnerInput
 	{
         if (currTouchIdx == 1)
         {
+            currTouchIdx = 0;
             swipeDirection = SwipeInput.NONE;
             return;
         }

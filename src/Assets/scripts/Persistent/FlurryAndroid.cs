@@ -19,6 +19,9 @@ public class AndroidFlurryAdapter : FlurryAdapter
             this.gameObject.AddComponent<FlurryAndroidManager>();
         }
         
+        FlurryAndroidManager.adAvailableForSpaceEvent -= this.AdSpaceLoaded;
+        FlurryAndroidManager.spaceDidReceiveAdEvent -= this.AdSpaceLoaded;
+        FlurryAndroidManager.onAdClosedEvent -= this.CallAdClosedEvent;
         FlurryAndroidManager.adAvailableForSpaceEvent += this.AdSpaceLoaded;
         FlurryAndroidManager.spaceDidReceiveAdEvent += this.AdSpaceLoaded;
         FlurryAndroidManager.onAdClosedEvent += this.CallAdClosedEvent;

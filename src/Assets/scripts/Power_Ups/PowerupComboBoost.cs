@@ -86,7 +86,10 @@ public class PowerupComboBoost : Powerup
 	
 	protected override void CleanUp()
 	{
-		hud.ToggleBoostComboBar(false);
+		if(null != hud)
+		{
+			hud.ToggleBoostComboBar(false);
+		}
 		gameObject.GetComponent<Player>().Character.GetComponent<RunnerCharacterController>().OverrideCombo = false;
 		
 		Destroy(this);
@@ -94,7 +97,10 @@ public class PowerupComboBoost : Powerup
 	
 	public override void InstantCleanUp()
 	{
-		hud.ToggleBoostComboBar(false);
+		if(null != hud)
+		{
+			hud.ToggleBoostComboBar(false);
+		}
 		gameObject.GetComponent<Player>().Character.GetComponent<RunnerCharacterController>().OverrideCombo = false;
 		
 		Destroy(this);

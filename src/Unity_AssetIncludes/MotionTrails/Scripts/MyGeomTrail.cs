@@ -53,7 +53,7 @@ public class MyGeomTrail : MonoBehaviour {
 			if(i == 0) {
 				Matrix4x4 localMat = transform.worldToLocalMatrix;
 				Matrix4x4 trailMat = objectTrailing.transform.localToWorldMatrix;
-				Matrix4x4 prod = trailMat * localMat;
+				Matrix4x4 prod = localMat * trailMat;
 				
 				Vector4 posVec = prod.GetColumn(3);
 				posVec.y += heightOffset;

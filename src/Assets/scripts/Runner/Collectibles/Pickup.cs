@@ -77,7 +77,7 @@ public class Pickup : MonoBehaviour
 				}
 			}
 			
-			transform.position = new Vector3(0f, deltaPositionY, 0f);	
+			transform.position = new Vector3(transform.position.x, deltaPositionY, transform.position.z);	
 		}
 		
 		ChildUpdate ();

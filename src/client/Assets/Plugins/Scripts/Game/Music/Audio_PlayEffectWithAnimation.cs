@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Audio_PlayEffectWithAnimation : MonoBehaviour {
 	
@@ -8,6 +9,9 @@ public class Audio_PlayEffectWithAnimation : MonoBehaviour {
 	
 	private float leftFootTime;
 	private float rightFootTime;
+	
+	// The clips are shared by every copy of a character: their events are added once
+	private static List<AnimationClip> syncedClips = new List<AnimationClip>();
 	
 	// Use this for initialization
 	void Start () {
@@ -47,6 +51,11 @@ public class Audio_PlayEffectWithAnimation : MonoBehaviour {
 		if (myAnim == null){
 			myAnim = (Animation)GetComponentInChildren(typeof(Animation));
 		}
+		
+		if (syncedClips.Contains(myAnim.GetClip("run"))){
+			return;
+		}
+		syncedClips.Add(myAnim.GetClip("run"));
 		
 		if (myAnim.GetClip("run")){
 		

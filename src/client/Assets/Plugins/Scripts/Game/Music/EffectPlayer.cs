@@ -44,7 +44,7 @@ public class EffectPlayer : MonoBehaviour {
 	}
 	
 	public void SetVolume(float volume) {
-		foreach (AudioSource source in gameObject.GetComponents<AudioSource>()) {
+		foreach (AudioSource source in new AudioSource[] { effectSource, comboSource, boostSource, magnetSource, invincibleSource, slowTimeSource }) {
 			source.volume = volume;
 		}
 	}

@@ -80,7 +80,7 @@ public class AIRunnerInput : RunnerInput {
 	private void ProcessHazardTile() {
 		if(hazard.duckHazard) {
 			float rollDistance = world.DistanceCoveredFromNow(rollTime * 0.5f);
-			if(hazard.startHazard.position.x <= rollDistance) {
+			if(hazard.startHazard.position.x - gameObject.transform.position.x <= rollDistance) {
 				startedHazard = true;
 				gameObject.BroadcastMessage("AIRoll");
 			}

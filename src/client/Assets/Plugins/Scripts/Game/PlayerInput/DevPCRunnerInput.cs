@@ -30,13 +30,15 @@ public class DevPCRunnerInput : RunnerInput {
 	
 		if(Input.GetKeyDown(KeyCode.A)) {
 			strafeLeftDown = true;
-		} else if(Input.GetKeyUp(KeyCode.A)) {
+		}
+		if(Input.GetKeyUp(KeyCode.A)) {
 			strafeLeftDown = false;
 		}
 		
 		if(Input.GetKeyDown(KeyCode.D)) {
 			strafeRightDown = true;
-		} else if(Input.GetKeyUp(KeyCode.D)) {
+		}
+		if(Input.GetKeyUp(KeyCode.D)) {
 			strafeRightDown = false;
 		}
 		

@@ -27,6 +27,7 @@ public class RunnerRollingState : State<RunnerCharacterController>
     //Events can be globally managed (in the owner class) or
     //forwarded to the state objects
     public override void Jump(RunnerCharacterController owner) {
+		owner.SetUpperBodyCollisionEnabled(true);
 		owner.EnterState(RunnerJumpingState.GetInstance());
     }
 }

@@ -25,6 +25,7 @@ public class RunnerStartRollingState : State<RunnerCharacterController>
     }
 
     public override void Jump(RunnerCharacterController owner) {
+		owner.SetUpperBodyCollisionEnabled(true);
 		owner.EnterState(RunnerJumpingState.GetInstance());
     }
 }
