@@ -16,32 +16,32 @@ public class DeathTrigger : MonoBehaviour
 		if (collider.CompareTag("Player"))
 		{
 			bool possible = false;
-			GameObject obj0 = null;
-			GameObject obj1 = null;
+			GameObject playerObject = null;
+			GameObject characterObject = null;
 			//The upper body collider sits one level deeper in the hierarchy
 			//than the character's own collider.
 			if (collider.name.Equals("UpperBody"))
 			{
-				obj0 = collider.transform.parent.parent.gameObject;
-				obj1 = collider.transform.parent.gameObject;
+				playerObject = collider.transform.parent.parent.gameObject;
+				characterObject = collider.transform.parent.gameObject;
 			}
 			else
 			{
-				obj0 = collider.transform.parent.gameObject;
-				obj1 = collider.gameObject;
+				playerObject = collider.transform.parent.gameObject;
+				characterObject = collider.gameObject;
 			}
-			if (obj1.GetComponent<RunnerCharacterController>().aiInput.enabled == true)
+			if (characterObject.GetComponent<RunnerCharacterController>().aiInput.enabled == true)
 			{ //Not dead if AI is enabled, where dead is because it's a player term.
 				possible = true;
 			}
 
-			if (obj0 != null && obj0.GetComponent<PowerupInvincible>() != null) {
+			if (playerObject != null && playerObject.GetComponent<PowerupInvincible>() != null) {
 				possible = true;
 			}
 
 			if (jumpOverTrigger) {
 				//This is a jump trigger, so it's okay if we have high vertical velocity.
-				if(obj1.rigidbody == null || obj1.rigidbody.velocity.y >= 3) {
+				if(characterObject.rigidbody == null || characterObject.rigidbody.velocity.y >= 3) {
 					possible = true;
 				}
 			}

@@ -55,8 +55,6 @@ public class DistanceMarkerManager : MonoBehaviour {
 	private float currentDistance;
 	private bool friendsLoaded;
 
-	public DistanceMarkerManager() {}
-
 	// Use this for initialization
 	void Start () {
 		friendsLoaded = false;

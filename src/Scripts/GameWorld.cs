@@ -174,8 +174,8 @@ public class GameWorld : MonoBehaviour
 	{
 		recoveryMode = true;
 		recoverInvincible = useInvincible;
-		GameObject chainObject = characterObj.transform.parent.gameObject;
-		Player player = chainObject.GetComponent<Player>();
+		GameObject playerObject = characterObj.transform.parent.gameObject;
+		Player player = playerObject.GetComponent<Player>();
 		if(useInvincible) {
 			player.UsedSuperRevive = true;
 		}
@@ -501,7 +501,7 @@ public class GameWorld : MonoBehaviour
 			else if(recoverDistance >= totalRecoverDistance * (1.0f - recoverySpeedUpDistPrct)) {
 				//Speed up at first for realizability.
 				//Linear interpolation  (totalRecoverDistance -> totalRecoverDistance - totalRecoverDistance * percentageDistTravelled, 0 -> 1)
-				float currentSpeedPercentage = (float)(totalRecoverDistance - recoverDistance) / (totalRecoverDistance - (totalRecoverDistance * (1.0f - recoverySpeedUpDistPrct)));
+				float currentSpeedPercentage = (totalRecoverDistance - recoverDistance) / (totalRecoverDistance - (totalRecoverDistance * (1.0f - recoverySpeedUpDistPrct)));
 				//SmoothStep (cubic function)
 				currentSpeedPercentage = -2 * (currentSpeedPercentage * currentSpeedPercentage * currentSpeedPercentage) + 3 * (currentSpeedPercentage * currentSpeedPercentage);
 				velocitySpeed = -Mathf.Max(45 * currentSpeedPercentage, 5);
@@ -575,7 +575,7 @@ public class GameWorld : MonoBehaviour
 		GameObject rootCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		rootCamera.BroadcastMessage( "Turn", angle );
 
-		//Ensure we didn't change the disunion of most recent block to player score.
+		//Ensure we didn't change the distance of most recent block to player score.
 		foreach(BlockChain chain in BlockChain.chainRegistery) {
 			chain.RecalculateRecoverDistance(pivotPoint.parent.gameObject, currentTime);
 		}

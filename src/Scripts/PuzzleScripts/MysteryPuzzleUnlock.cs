@@ -19,29 +19,29 @@ public class MysteryPuzzleUnlock : MonoBehaviour {
 		
 		for(int i = 0; i < NumbToUnlock; i++)
 		{
-			PuzzlePieceInfo str = new PuzzlePieceInfo();
-			str.character = string.Empty;
-			str.index = 0;
-			str = Puzzle.UnlockRandomPuzzlePiece();
+			PuzzlePieceInfo info = new PuzzlePieceInfo();
+			info.character = string.Empty;
+			info.index = 0;
+			info = Puzzle.UnlockRandomPuzzlePiece();
 			GameObject GridItem = (GameObject) Instantiate(ListPuzzlePiecePrefab, ScrollGrid.transform.position, ScrollGrid.transform.rotation);
 			GridItem.transform.parent = ScrollGrid.transform;
 			GridItem.transform.localScale = new Vector3(1,1,1);
-			switch(str.character)
+			switch(info.character)
 			{
 			case "PandaPuzzle":
-				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Mr. Pong " + (str.index).ToString();
+				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Mr. Pong " + (info.index).ToString();
 				break;
 			case "RedneckPuzzle":
-				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Wild Bill " + (str.index).ToString();
+				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Wild Bill " + (info.index).ToString();
 				break;
 			case "RaidenPuzzle":
-				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "The Ancient " + (str.index).ToString();
+				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "The Ancient " + (info.index).ToString();
 				break;
 			case "TurtlePuzzle":
-				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Tiziano " + (str.index).ToString();
+				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = "Tiziano " + (info.index).ToString();
 				break;
 			default:
-				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = str.character + " " + str.index.ToString();
+				GridItem.GetComponent<ListedPuzzlePieceUnlocked>().PuzzleName.GetComponent<UILabel>().text = info.character + " " + info.index.ToString();
 				break;
 			}
 		}

@@ -197,17 +197,17 @@ public class CHSpline : MonoBehaviour
     /// <returns></returns>
     private Vector3 SplineToLocalPosition(float splinePos)
     {
-        float localPosition = 1.0f / (hermiteNodes.Count - 1);
+        float segmentSpan = 1.0f / (hermiteNodes.Count - 1);
         int firstNode = 0;
         int secondNode = 1;
         
-        while( splinePos > localPosition)
+        while( splinePos > segmentSpan)
         {
             firstNode++; secondNode++;
-            splinePos -= localPosition;
+            splinePos -= segmentSpan;
         }
 
-        splinePos = Mathf.Clamp01(splinePos / localPosition);
+        splinePos = Mathf.Clamp01(splinePos / segmentSpan);
 
         // Cubic hermite interpolation
         float splinePosSqr = splinePos * splinePos;
@@ -226,17 +226,17 @@ public class CHSpline : MonoBehaviour
     /// <returns></returns>
     private Vector3 SplineToDerivedPosition(float splinePos)
     {
-        float localPosition = 1.0f / (hermiteNodes.Count - 1);
+        float segmentSpan = 1.0f / (hermiteNodes.Count - 1);
         int firstNode = 0;
         int secondNode = 1;
 
-        while (splinePos > localPosition)
+        while (splinePos > segmentSpan)
         {
             firstNode++; secondNode++;
-            splinePos -= localPosition;
+            splinePos -= segmentSpan;
         }
 
-        splinePos = Mathf.Clamp01(splinePos / localPosition);
+        splinePos = Mathf.Clamp01(splinePos / segmentSpan);
         float splinePosSqr = splinePos * splinePos;
 
         // derrivative of above
@@ -433,10 +433,10 @@ public class CHSpline : MonoBehaviour
     /// </summary>
     public void CreateTestCoins()
     {
-        int temp = 16;
-        for (int i = 0; i < temp; i++)
+        int coinCount = 16;
+        for (int i = 0; i < coinCount; i++)
         {
-            float t = (float)i / (float)temp;
+            float t = (float)i / (float)coinCount;
             Vector3 localPosition = GetLocalPosition(t);
             GameObject mark = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             DestroyImmediate(mark.GetComponent<Collider>());

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class CHSplineEditorHandle : MonoBehaviour
 {
-	public CHSplineEditorHandle()
-	{
-	}
-
     /// <summary>
     /// Called by the Transform inspector, this allows in-editor vector modifications to affect the editor nodes as well.
     /// </summary>

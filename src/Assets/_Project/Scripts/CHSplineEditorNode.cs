@@ -44,15 +44,11 @@ public class CHSplineEditorNode : MonoBehaviour
 
     GameObject CreateHandle()
     {
-        return new GameObject("CubicHermiteSplineHandle", typeof(CHSplineEditorHandle))
-        {
-            transform =
-            {
-                position = transform.position,
-                rotation = transform.rotation,
-                parent = transform
-            }
-        };
+        GameObject handle = new GameObject("CubicHermiteSplineHandle", typeof(CHSplineEditorHandle));
+        handle.transform.position = transform.position;
+        handle.transform.rotation = transform.rotation;
+        handle.transform.parent = transform;
+        return handle;
     }
     public Vector3 GetStartHandlePosition()
     {
@@ -155,7 +151,7 @@ public class CHSplineEditorNode : MonoBehaviour
     }
 	
     /// <summary>
-    /// Called by the CubicHermiteSplineHandle and used by the CubicHermiteSplineEditorNode
+    /// Called by the CHSplineEditorHandle and used by the CHSplineEditorNode
     /// </summary>
     public void OnDrawGizmosSelected()
     {

@@ -149,8 +149,7 @@ public class TouchRunnerInput : RunnerInput
 	
 	public override float GetStrafeValue()
 	{
-        float accelerater = currAccelerometerValue;
-		strafeValue = Mathf.Clamp( accelerater / strafeRange, -1, 1) ;
+		strafeValue = Mathf.Clamp( currAccelerometerValue / strafeRange, -1, 1) ;
 		
 		return strafeValue;
 	}

@@ -22,9 +22,9 @@ public class Countdown : MonoBehaviour
     
     private void Update()
     {
-        int identify = count - (int)(Time.realtimeSinceStartup - time);
+        int secondsLeft = count - (int)(Time.realtimeSinceStartup - time);
         
-        if (identify < 0)
+        if (secondsLeft < 0)
         {
             labelComponent.text = string.Empty;
             SceneManager manager = this.SceneManager.GetComponent<SceneManager>();
@@ -32,14 +32,14 @@ public class Countdown : MonoBehaviour
             manager.CountDownDone();
             Destroy(gameObject);
         }
-        else if (identify == 0)
+        else if (secondsLeft == 0)
         {
             Go.active = true;
             labelComponent.gameObject.active = false;
         }
         else
         {
-            labelComponent.text = identify.ToString();
+            labelComponent.text = secondsLeft.ToString();
         }
     }
 }

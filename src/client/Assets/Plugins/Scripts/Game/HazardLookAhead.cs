@@ -72,17 +72,17 @@ public class HazardLookAhead : MonoBehaviour {
 			//we only want to see the closest hazard before the player
 			float distance = 1000f;
 			float checkDistance;
-			Hazard creHazard = null;
+			Hazard blockHazard = null;
 			foreach(Hazard hazard in allHazards) {
 				checkDistance = hazard.startHazard.position.x - gobTrans.position.x;
 				if(checkDistance >= 0 && checkDistance < distance) {
-					creHazard = hazard;
+					blockHazard = hazard;
 					distance = checkDistance;
 				}
 			}
 			
-			if(creHazard != null) {
-				closestHazard = creHazard;
+			if(blockHazard != null) {
+				closestHazard = blockHazard;
 				break;
 			}
 			
