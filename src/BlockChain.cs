@@ -208,7 +208,7 @@ public class BlockChain : MonoBehaviour
 				(
 					mark.Name,
 					markDist,
-					(mark.IsPlayer ? distanceMarkers.playerMarkerPrefab : distanceMarkers.friendMarkerPrefab) as GameObject
+					mark.IsPlayer ? distanceMarkers.playerMarkerPrefab : distanceMarkers.friendMarkerPrefab
 				);
 			}
 			
@@ -239,7 +239,7 @@ public class BlockChain : MonoBehaviour
 		
 		LinkedListNode<GameObject> currentBlock = blockList.First;
 		
-		while(currentBlock != null && currentBlock.Value.GetComponent<WorldBlock>().hazardRecovery == 0)
+		while(currentBlock != null && currentBlock.Value.GetComponent<WorldBlock>().hazardRecovery == HazardRecoverType.HRT_NONE)
 			currentBlock = currentBlock.Next;
 		
 		if(currentBlock != null)

@@ -120,11 +120,11 @@ public class ComboIndicator : MonoBehaviour
 				//End-state stuff.
 				if(distance > scaledFailedStartDistance && distance < scaledStartFadeInDistance)
 				{
-					Color faceCol = Color.white;
-					faceCol.a = Mathf.InverseLerp(scaledStartFadeInDistance, scaledFailedStartDistance, distance);
-					uiFilled.color = faceCol;
-					uiBorder.color = faceCol;
-					uiBack.color = faceCol;
+					Color fadeCol = Color.white;
+					fadeCol.a = Mathf.InverseLerp(scaledStartFadeInDistance, scaledFailedStartDistance, distance);
+					uiFilled.color = fadeCol;
+					uiBorder.color = fadeCol;
+					uiBack.color = fadeCol;
 				}
 				else if(distance <= scaledFailedStartDistance)
 				{

@@ -362,7 +362,7 @@ public sealed class PlayerInfo {
         set { PlayerPrefs.SetInt(strNinjaPuzzle1, value); }
     }
     
-    public int NinjaePuzzle2 {
+    public int NinjaPuzzle2 {
         get { return PlayerPrefs.GetInt(strNinjaPuzzle2, 0); }
         set { PlayerPrefs.SetInt(strNinjaPuzzle2, value); }
     }

@@ -74,7 +74,7 @@ public class SceneManager : MonoBehaviour
     void Start()
     {
         Application.targetFrameRate = 60;
-		PlayerInfo.Instance.PlayerCharacter = -1;
+		PlayerInfo.Instance.PlayerCharacter = (int)CharacterEnum.CHAR_PANDA;
 		PlayerInfo.Instance.Save();
 		
 		SetCharacterType();
@@ -134,19 +134,19 @@ public class SceneManager : MonoBehaviour
 				{
 					switch(PlayerInfo.Instance.PlayerCharacter)
 					{
-					case 0:
+					case (int)CharacterEnum.CHAR_NINJA:
 						FlurryAdapter.adapter.LogEvent("Play as Ninja");
 						break;
-					case -1:
+					case (int)CharacterEnum.CHAR_PANDA:
 						FlurryAdapter.adapter.LogEvent("Play as Panda");
 						break;
-					case 2:
+					case (int)CharacterEnum.CHAR_RAIDEN:
 						FlurryAdapter.adapter.LogEvent("Play as Ancient");
 						break;
-					case 3:
+					case (int)CharacterEnum.CHAR_REDNECK:
 						FlurryAdapter.adapter.LogEvent("Play as Redneck");
 						break;
-					case 1:
+					case (int)CharacterEnum.CHAR_TURTLE:
 						FlurryAdapter.adapter.LogEvent("Play as Turtle");
 						break;
 					}
@@ -206,19 +206,19 @@ public class SceneManager : MonoBehaviour
 	{
 		switch(PlayerInfo.Instance.PlayerCharacter)
 		{
-		case 0:
+		case (int)CharacterEnum.CHAR_NINJA:
 			CharacterType = CharacterNinja;
 			break;
-		case -1:
+		case (int)CharacterEnum.CHAR_PANDA:
 			CharacterType = CharacterPanda;
 			break;
-		case 2:
+		case (int)CharacterEnum.CHAR_RAIDEN:
 			CharacterType = CharacterRaiden;
 			break;
-		case 3:
+		case (int)CharacterEnum.CHAR_REDNECK:
 			CharacterType = CharacterRedneck;
 			break;
-		case 1:
+		case (int)CharacterEnum.CHAR_TURTLE:
 			CharacterType = CharacterTurtle;
 			break;
 		}
@@ -590,7 +590,7 @@ public class SceneManager : MonoBehaviour
 
     public void ShowTwitterAuthorize()
     {
-        if((bool)TwitterTweet)
+        if(TwitterTweet)
         {
             HideTwitterTweet();
         }

@@ -147,7 +147,7 @@ public class RunnerCharacterController : MonoBehaviour
 		
 		GameObject go = Object.Instantiate(runParticlePrefab,gameObject.transform.position,gameObject.transform.rotation) as GameObject;
 		go.transform.parent = gameObject.transform;
-		runParticle = go.GetComponentInChildren<ParticleSystem>() as ParticleSystem;
+		runParticle = go.GetComponentInChildren<ParticleSystem>();
 		
 		runParticle.enableEmission = false;
 		
@@ -160,12 +160,12 @@ public class RunnerCharacterController : MonoBehaviour
 
 		baseMaterial = gameObject.GetComponentInChildren<Renderer>().material;
 
-		var parentWheel = this.transform.parent;
-		while(parentWheel.parent != null)
+		var rootTransform = this.transform.parent;
+		while(rootTransform.parent != null)
 		{
-			parentWheel = parentWheel.parent;
+			rootTransform = rootTransform.parent;
 		}
-		player = parentWheel.gameObject.GetComponent<Player>();
+		player = rootTransform.gameObject.GetComponent<Player>();
 
 		playerShadow = (GameObject)Object.Instantiate(shadowPrefab);
 		playerShadow.GetComponent<PlayerShadow>().player = this.gameObject;
@@ -285,7 +285,7 @@ public class RunnerCharacterController : MonoBehaviour
     /////////////////////////////////////////////////////////////////////////
 	private void Update()
 	{
-		Hazard h = lookAhead.GetCurrentHazard() as Hazard;
+		Hazard h = lookAhead.GetCurrentHazard();
 		if(nextHazard != h)
 		{
 			nextHazard = h;
@@ -525,7 +525,7 @@ public class RunnerCharacterController : MonoBehaviour
 	}
     /////////////////////////////////////////////////////////////////////////
     // TurnLeft
-    //	- this will call the state machine which will eventually set up a	#
+    //	- this will call the state machine which will eventually set up a
     //	turn from 90 degrees forward to 180 degrees forward
     /////////////////////////////////////////////////////////////////////////
 	public void PlayerTurnLeft()
@@ -550,7 +550,7 @@ public class RunnerCharacterController : MonoBehaviour
 	}
     /////////////////////////////////////////////////////////////////////////
     // TurnRight
-    //	- this will call the state machine which will eventually set up a heo
+    //	- this will call the state machine which will eventually set up a
     //	turn from 90 degrees forward to 0 degrees 'forward'
     /////////////////////////////////////////////////////////////////////////
 	public void PlayerTurnRight()
@@ -665,7 +665,7 @@ public class RunnerCharacterController : MonoBehaviour
 
 		GameObject managerObject = GameObject.FindWithTag("SceneManager");
 	
-		SceneManager manager = managerObject.GetComponent<SceneManager>() as SceneManager;
+		SceneManager manager = managerObject.GetComponent<SceneManager>();
 		manager.ShowComboText(type);
 
 		transform.parent.SendMessage("SetComboPercent",GetComboRatio());

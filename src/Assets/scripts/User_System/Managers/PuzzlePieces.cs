@@ -71,7 +71,7 @@ public class PuzzlePieces : MonoBehaviour
 		string chosenPiece = null;
 
 		// Total the weights for all pieces
-		for (CharacterEnum chr = CharacterEnum.CHAR_NINJA; (int)chr < 4; chr++)
+		for (CharacterEnum chr = CharacterEnum.CHAR_NINJA; chr < CharacterEnum.NUM_CHARS; chr++)
 		{
 			float[] pieceWeights = GetArray(chr);
 			for (int i = 0; i < PlayerInfo.Instance.PuzzlePiecesPerCharacter; i++)
@@ -85,7 +85,7 @@ public class PuzzlePieces : MonoBehaviour
 
 		// Do a weighted selection against the total weight from a random number
 		for (CharacterEnum chr = CharacterEnum.CHAR_NINJA; 
-		     (int)chr < 4 && null == chosenPiece;
+		     chr < CharacterEnum.NUM_CHARS && null == chosenPiece;
 		     chr++)
 		{
 			float[] pieceWeights = GetArray(chr);

@@ -19,7 +19,7 @@ public class MomentumGrappleJumpState : State<RunnerCharacterController>
 	public override void OnEnter(RunnerCharacterController owner)
 	{
 		//get the clickhazard in question
-		ClickHazard ch = owner.clickHazardTarget.GetComponent<ClickHazard>() as ClickHazard;
+		ClickHazard ch = owner.clickHazardTarget.GetComponent<ClickHazard>();
 		
 		//get the attach node
 		Vector3 anchorpoint = ch.attachNode.transform.position;
@@ -65,7 +65,7 @@ public class MomentumGrappleJumpState : State<RunnerCharacterController>
 
 	public override void Process(RunnerCharacterController owner)
 	{
-		ClickHazard ch = owner.clickHazardTarget.GetComponent<ClickHazard>() as ClickHazard;
+		ClickHazard ch = owner.clickHazardTarget.GetComponent<ClickHazard>();
 		
 		if(ch.nextClickHazard == null)
 		{
