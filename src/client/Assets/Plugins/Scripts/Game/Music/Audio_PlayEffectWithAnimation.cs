@@ -11,7 +11,7 @@ public class Audio_PlayEffectWithAnimation : MonoBehaviour {
 	private float rightFootTime;
 	
 	// The clips are shared by every copy of a character: their events are added once
-	private static List<AnimationClip> syncedClips = new List<AnimationClip>();
+	private static HashSet<AnimationClip> syncedClips = new HashSet<AnimationClip>();
 	
 	// Use this for initialization
 	void Start () {
@@ -52,10 +52,9 @@ public class Audio_PlayEffectWithAnimation : MonoBehaviour {
 			myAnim = (Animation)GetComponentInChildren(typeof(Animation));
 		}
 		
-		if (syncedClips.Contains(myAnim.GetClip("run"))){
+		if (!syncedClips.Add(myAnim.GetClip("run"))){
 			return;
 		}
-		syncedClips.Add(myAnim.GetClip("run"));
 		
 		if (myAnim.GetClip("run")){
 		
